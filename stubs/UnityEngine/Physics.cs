@@ -1,0 +1,203 @@
+// Stand-in for the engine's physics (UnityEngine), plain and in the x-y plane: gravity, impulses,
+// boxes that a moving body rests on, OnCollisionEnter once per contact, trigger enter/exit and
+// raycasts against boxes. Written for this build from the game's calls; not the engine's source.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+
+	public class Rigidbody : Component
+	{
+		public Vector3 velocity;
+		public bool isKinematic;
+		public bool useGravity = true;
+		public float mass = 1f;
+		internal Vector3 force;
+
+		public void AddForce(Vector3 f) { AddForce(f, ForceMode.Force); }
+
+		public void AddForce(Vector3 f, ForceMode mode)
+		{
+			switch (mode)
+			{
+				case ForceMode.Force: force += f / mass; break;
+				case ForceMode.Acceleration: force += f; break;
+				case ForceMode.Impulse: velocity += f / mass; break;
+				case ForceMode.VelocityChange: velocity += f; break;
+			}
+		}
+	}
+
+	public class Collider : Component
+	{
+		public bool enabled = true;
+		public bool isTrigger;
+	}
+
+	public class BoxCollider : Collider
+	{
+		public Vector3 center;
+		public Vector3 size = Vector3.one;
+
+		internal bool Live { get { return enabled && !destroyed && gameObject.activeInHierarchy; } }
+
+		/// <summary>World box: min and max corners, scaled by the object's scale.</summary>
+		internal void Bounds(Vector3 at, out Vector3 min, out Vector3 max)
+		{
+			Vector3 scale = transform.lossyScale;
+			Vector3 c = at + Vector3.Scale(center, scale);
+			Vector3 half = Vector3.Scale(size, scale) * 0.5f;
+			half = new Vector3(Math.Abs(half.x), Math.Abs(half.y), Math.Abs(half.z));
+			min = c - half;
+			max = c + half;
+		}
+	}
+
+	public class Collision
+	{
+		public Collider collider;
+		public Vector3 relativeVelocity;
+		public GameObject gameObject { get { return collider.gameObject; } }
+		public Transform transform { get { return collider.transform; } }
+		public Rigidbody rigidbody { get { return collider.GetComponent<Rigidbody>(); } }
+	}
+
+	public static class Physics
+	{
+		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+		const float Touching = 0.002f;
+		static readonly HashSet<Tuple<Collider, Collider>> contacts = new HashSet<Tuple<Collider, Collider>>();
+		static readonly HashSet<Tuple<Collider, Collider>> inside = new HashSet<Tuple<Collider, Collider>>();
+
+		internal static void Clear()
+		{
+			contacts.Clear();
+			inside.Clear();
+		}
+
+		static List<BoxCollider> Boxes()
+		{
+			return Engine.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<BoxCollider>()).Where(b => b.Live).ToList();
+		}
+
+		static bool Overlap(Vector3 amin, Vector3 amax, Vector3 bmin, Vector3 bmax, float slack)
+		{
+			return amin.x < bmax.x + slack && amax.x > bmin.x - slack && amin.y < bmax.y + slack && amax.y > bmin.y - slack;
+		}
+
+		internal static void Step(float dt)
+		{
+			List<BoxCollider> boxes = Boxes();
+			foreach (Rigidbody body in Engine.SceneObjects().Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Rigidbody>()).Where(b => b != null).ToList())
+			{
+				if (!body || !body.gameObject.activeInHierarchy) { continue; }
+				BoxCollider own = body.GetComponent<BoxCollider>();
+				bool solid = own != null && own.Live && !own.isTrigger;
+				if (!body.isKinematic)
+				{
+					if (body.useGravity) { body.velocity += gravity * dt; }
+					body.velocity += body.force * dt;
+					body.force = Vector3.zero;
+					Vector3 pos = body.transform.position;
+					Vector3 target = pos + body.velocity * dt;
+					if (solid)
+					{
+						target = Move(own, boxes, pos, new Vector3(target.x, pos.y, pos.z), 0, body);
+						target = Move(own, boxes, target, new Vector3(target.x, pos.y + body.velocity.y * dt, target.z), 1, body);
+					}
+					body.transform.position = target;
+				}
+				if (own != null) { Touch(body, own, boxes, solid); }
+			}
+		}
+
+		/// <summary>Moves the body's box along one axis, stopping it against the first solid box in the
+		/// way.</summary>
+		static Vector3 Move(BoxCollider own, List<BoxCollider> boxes, Vector3 from, Vector3 to, int axis, Rigidbody body)
+		{
+			Vector3 min, max;
+			own.Bounds(to, out min, out max);
+			foreach (BoxCollider other in boxes)
+			{
+				if (other == own || other.isTrigger || other.gameObject == own.gameObject) { continue; }
+				Vector3 omin, omax;
+				other.Bounds(other.transform.position, out omin, out omax);
+				if (!Overlap(min, max, omin, omax, 0)) { continue; }
+				Vector3 fmin, fmax;
+				own.Bounds(from, out fmin, out fmax);
+				if (Overlap(fmin, fmax, omin, omax, -Touching)) { continue; }
+				float delta = axis == 0 ? to.x - from.x : to.y - from.y;
+				float push = delta > 0 ? (axis == 0 ? omin.x - max.x : omin.y - max.y) : (axis == 0 ? omax.x - min.x : omax.y - min.y);
+				if (axis == 0) { to.x += push; body.velocity.x = 0; }
+				else { to.y += push; body.velocity.y = 0; }
+				own.Bounds(to, out min, out max);
+			}
+			return to;
+		}
+
+		/// <summary>New solid contacts get OnCollisionEnter once on both sides; trigger overlaps get
+		/// OnTriggerEnter and OnTriggerExit on both sides.</summary>
+		static void Touch(Rigidbody body, BoxCollider own, List<BoxCollider> boxes, bool solid)
+		{
+			Vector3 min, max;
+			own.Bounds(body.transform.position, out min, out max);
+			foreach (BoxCollider other in boxes)
+			{
+				if (other == own || other.gameObject == own.gameObject) { continue; }
+				Vector3 omin, omax;
+				other.Bounds(other.transform.position, out omin, out omax);
+				Tuple<Collider, Collider> pair = Tuple.Create<Collider, Collider>(own, other);
+				if (own.isTrigger || other.isTrigger)
+				{
+					bool now = own.Live && Overlap(min, max, omin, omax, 0);
+					if (now && inside.Add(pair))
+					{
+						body.gameObject.SendMessage("OnTriggerEnter", other, SendMessageOptions.DontRequireReceiver);
+						other.gameObject.SendMessage("OnTriggerEnter", own, SendMessageOptions.DontRequireReceiver);
+					}
+					else if (!now && inside.Remove(pair))
+					{
+						body.gameObject.SendMessage("OnTriggerExit", other, SendMessageOptions.DontRequireReceiver);
+						other.gameObject.SendMessage("OnTriggerExit", own, SendMessageOptions.DontRequireReceiver);
+					}
+					continue;
+				}
+				bool touching = solid && !body.isKinematic && Overlap(min, max, omin, omax, Touching);
+				if (touching && contacts.Add(pair))
+				{
+					body.gameObject.SendMessage("OnCollisionEnter", new Collision { collider = other, relativeVelocity = body.velocity }, SendMessageOptions.DontRequireReceiver);
+					other.gameObject.SendMessage("OnCollisionEnter", new Collision { collider = own, relativeVelocity = body.velocity }, SendMessageOptions.DontRequireReceiver);
+				}
+				else if (!touching) { contacts.Remove(pair); }
+			}
+			inside.RemoveWhere(p => !p.Item1 || !p.Item2 || !((BoxCollider)p.Item2).Live);
+		}
+
+		public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, float.PositiveInfinity); }
+
+		/// <summary>Hits the nearest live box whose x-y extent holds the ray's point (rays here run along
+		/// z, from an orthographic camera).</summary>
+		public static bool Raycast(Ray ray, out RaycastHit hit, float distance)
+		{
+			hit = new RaycastHit();
+			float best = float.PositiveInfinity;
+			foreach (BoxCollider box in Boxes())
+			{
+				Vector3 min, max;
+				box.Bounds(box.transform.position, out min, out max);
+				Vector3 p = ray.origin;
+				if (p.x < min.x || p.x > max.x || p.y < min.y || p.y > max.y) { continue; }
+				float d = Math.Abs(box.transform.position.z - p.z);
+				if (d < best && d <= distance)
+				{
+					best = d;
+					hit = new RaycastHit { collider = box, distance = d, point = new Vector3(p.x, p.y, box.transform.position.z) };
+				}
+			}
+			return hit.collider != null;
+		}
+	}
+}
