@@ -1,6 +1,6 @@
 using UnityEngine;
 using Prime31;
-using EvlaRel.Framework.Common;
+using SelterexGames.Framework.Common;
 
 public class EventSelectionScreenScript : SGFBehaviour
 {

@@ -14,7 +14,7 @@ public class GUICameraScript : SGFBehaviour {
 		myCamera = GetComponent<Camera>();
 	}
 	
-	private void OnUpdate()
+	protected override void OnUpdate()
 	{
 
 		if(!TTCommon.Instance.IsInterstitialShown)

@@ -34,6 +34,16 @@ public class Game : MonoBehaviour {
         BeamBalance,
     }
 
+    public enum KidsMode {
+        OFF,
+        ON,
+    }
+
+    public enum BoostSetting {
+        OFF,
+        ON,
+    }
+
     /// <summary>
     /// Per-player arrays of length totalNumberOfPlayers*3 hold three medal slots per player, so
     /// player p uses indices 3p to 3p+2.

@@ -11,7 +11,8 @@ public class PlayerScript : MonoBehaviour
 		Idle,
 		Running,
 		JumpPressed,
-		HasJumpedFromSaddle
+		HasJumpedFromSaddle,
+		StartingPosition
 	}
 	
 	public enum PlayerStuntState

@@ -21,6 +21,52 @@ public class StoreScript : MonoBehaviour
 	/// </summary>
 	void Start(){
 		buttonAudio = GameObject.Find("Button Tap Sound").GetComponent<AudioSource>();
+		VaultButtonClicked();
+	}
+	
+	void OnEnable(){
+		Unibiller.onPurchaseCompleteEvent += HandleonPurchaseCompleteEvent;
+	}
+	
+	void OnDisable(){
+		Unibiller.onPurchaseCompleteEvent -= HandleonPurchaseCompleteEvent;
+	}
+	
+	/// <summary>
+	/// The bought id is found in Constants.kPurchaseKeys, and the flags of that key are set, saved
+	/// and shown on the list.
+	/// </summary>
+	void HandleonPurchaseCompleteEvent(Unibill.PurchaseEvent purchaseEvent){
+		foreach(var purchaseKey in Constants.kPurchaseKeys){
+			if(purchaseKey.Value != purchaseEvent.PurchasedItem.Id){
+				continue;
+			}
+			switch(purchaseKey.Key){
+			case "unlockAllPlayers":
+				Game.playersUnlocked = 1;
+				for(int i = 0; i < Game.totalNumberOfPlayers; i++){
+					Game.isplayerUnlocked[i] = 1;
+				}
+				break;
+			case "unlockAllMoves": Game.vaultTricks = 1; break;
+			case "kidsMode": Game.kidsMode = 1; break;
+			case "speedBoost": Game.boostSpeed = 1; break;
+			case "jumpBoost": Game.boostJump = 1; break;
+			case "landBoost": Game.boostLand = 1; break;
+			case "flipBoost": Game.boostFlip = 1; break;
+			case "trampolineTricks": Game.trampolineTricks = 1; break;
+			case "trampolinePerfectLanding": Game.trampolinePerfectLanding = 1; break;
+			case "trampolineBoostJump": Game.trampolineBoostJump = 1; break;
+			case "trampolineAutoCenter": Game.trampolineAutoCenter = 1; break;
+			case "trampolineEndlessPlay": Game.trampolineEndLessMode = 1; break;
+			case "beamBalanceTricks": Game.beamBalanceTricks = 1; break;
+			case "beamBalancePerfectLand": Game.beamBalancePerfectLanding = 1; break;
+			case "beamBalanceBetterBalance": Game.beamBalanceBetterBalance = 1; break;
+			case "beamBalanceEndlessPlay": Game.beamBalanceEndLessMode = 1; break;
+			}
+		}
+		Game.SaveIAPs();
+		RefreshStore();
 	}
 	
 	/// <summary>

@@ -199,6 +199,12 @@ public class TTCommon : MonoBehaviour
     {
     }
 
+    // Sent by EasyButtonMoreGames to the object tagged GlobalObject.
+    void MoreGames()
+    {
+        ShowAppShelf();
+    }
+
     void PSDKReady()
     {
         // The ready event may arrive more than once. AppIsReady is sent only on the first, while
