@@ -1,0 +1,9 @@
+/// <summary>
+/// Builds the "BeamBalance" scene.
+/// </summary>
+public static class BeamBalanceScene
+{
+	public static void Build()
+	{
+	}
+}

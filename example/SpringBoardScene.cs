@@ -1,0 +1,9 @@
+/// <summary>
+/// Builds the "SpringBoard" scene.
+/// </summary>
+public static class SpringBoardScene
+{
+	public static void Build()
+	{
+	}
+}

@@ -1,0 +1,45 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// Starts the game through the example host as a fresh run would, with the game's static state
+/// back at its first values, and keeps every line the game printed.
+/// </summary>
+public static class Play
+{
+	public static readonly List<string> Output = new List<string>();
+
+	public static void Start()
+	{
+		foreach (Type type in typeof(Game).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
+		{
+			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+			{
+				if (!field.IsLiteral && !field.IsInitOnly) { field.SetValue(null, null); }
+			}
+			if (type.TypeInitializer != null) { type.TypeInitializer.Invoke(null, null); }
+		}
+		Output.Clear();
+		Engine.Output = Output.Add;
+		Host.Start();
+	}
+
+	public static void Do(params string[] commands)
+	{
+		foreach (string command in commands) { Host.Do(command); }
+	}
+
+	/// <summary>True when a printed line since the last Clear holds the text.</summary>
+	public static bool Said(string text)
+	{
+		return Output.Any(line => line.Contains(text));
+	}
+
+	public static GameObject Find(string name)
+	{
+		return GameObject.Find(name);
+	}
+}
