@@ -197,6 +197,7 @@ public class TTCommon : MonoBehaviour
 
     public void CloseAppShelf()
     {
+        PSDKMgr.Instance.OnBackPressed();
     }
 
     // Sent by EasyButtonMoreGames to the object tagged GlobalObject.

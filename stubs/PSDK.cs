@@ -166,6 +166,13 @@ namespace TabTale.Plugins.PSDK
         {
         }
 
+        /// <summary>The Android back key handed on: closes the open location ad, if any, and says
+        /// whether it did.</summary>
+        public bool OnBackPressed()
+        {
+            return CloseAd();
+        }
+
         // ---- host handles ----
 
         /// <summary>The location whose ad is open, or null when none is.</summary>

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 
 /// <summary>
@@ -20,11 +21,22 @@ public static class Play
 			{
 				if (!field.IsLiteral && !field.IsInitOnly) { field.SetValue(null, null); }
 			}
-			if (type.TypeInitializer != null) { type.TypeInitializer.Invoke(null, null); }
+			if (type.TypeInitializer != null) { RunAgain(type.TypeInitializer); }
 		}
 		Output.Clear();
 		Engine.Output = Output.Add;
 		Host.Start();
+	}
+
+	/// <summary>Runs a static initializer again: invoking it by reflection does nothing once the
+	/// runtime has run it.</summary>
+	static void RunAgain(ConstructorInfo initializer)
+	{
+		DynamicMethod method = new DynamicMethod("RunAgain", null, Type.EmptyTypes, initializer.Module, true);
+		ILGenerator il = method.GetILGenerator();
+		il.Emit(OpCodes.Call, initializer);
+		il.Emit(OpCodes.Ret);
+		((Action)method.CreateDelegate(typeof(Action)))();
 	}
 
 	public static void Do(params string[] commands)
