@@ -210,5 +210,7 @@ public class GameOverPopupScript : SGFBehaviour
 
     void FreeAppButtonClicked()
     {
+        // The rewarded video whose result HandleRewardedVideoAdDidCloseEvent acts on.
+        TTCommon.Instance.ShowRewardedVideo();
     }
 }

@@ -182,7 +182,7 @@ public class LevelManager : SGFBehaviour
 		// A game-over round keeps a zero total and so gets no medal.
 		if(Game.gameState == global::Game.GameState.GameOver) currentRoundTotalScore=0;
 		
-		if(currentRoundTotalScore==0)
+		if(currentRoundTotalScore <= Constants.bronzeScore)
 		{
 			medalsAwarded[currentRoundIndex] = Medals.None;
 			print("Nothing Awarded");
@@ -577,6 +577,10 @@ public class LevelManager : SGFBehaviour
 			else
 			{
 				//Perfect Landing IAP
+				if(Game.gameType == Game.GameType.SpringBoard && Game.kidsMode == 0 && !isFootFault)
+				{
+					InGameScriptRefrences.gameUIController.ShowPerfectLandingIApPopup();
+				}
 				if(Game.gameType == Game.GameType.BeamBalance && Game.beamBalancePerfectLanding == 0 && !isFootFault)
 				{
 					InGameScriptRefrences.gameUIController.ShowPerfectLandingIApPopup();

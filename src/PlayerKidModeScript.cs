@@ -6,7 +6,7 @@ public class PlayerKidModeScript : MonoBehaviour {
 	void Start () {
 		
 		// Kids mode hides the land button at scene start.
-		if (Game.kidsMode == (int)Game.KidsMode.ON) {
+		if (Game.isKidsModeOn && Game.kidsMode == (int)Game.KidsMode.ON) {
 			
 			InGameScriptRefrences.gameUIController.DisableLandButton();
 			
