@@ -161,6 +161,14 @@ public static class Host
 		Engine.Say("(no active object for: send " + text + ")");
 	}
 
+	/// <summary>Not scaled to nothing and not inside a hidden panel.</summary>
+	static bool Visible(Transform t)
+	{
+		UIPanel panel = t.GetComponent<UIPanel>();
+		if (t.localScale.x == 0 || (panel != null && !panel.IsShown)) { return false; }
+		return t.parent == null || Visible(t.parent);
+	}
+
 	/// <summary>Prints what the player would see, and the game's figures.</summary>
 	public static void Show()
 	{
@@ -174,7 +182,7 @@ public static class Host
 				.Select(t => t.gameObject).FirstOrDefault();
 			Engine.Say("GUI camera on: " + (screen != null ? screen.name : at.ToString()));
 		}
-		foreach (TextMesh text in UnityEngine.Object.FindObjectsOfType(typeof(TextMesh)).Cast<TextMesh>().Where(t => t.text.Length > 0))
+		foreach (TextMesh text in UnityEngine.Object.FindObjectsOfType(typeof(TextMesh)).Cast<TextMesh>().Where(t => t.text.Length > 0 && Visible(t.transform)))
 		{
 			Engine.Say("text " + text.name + ": " + text.text.Replace("\n", " / "));
 		}
