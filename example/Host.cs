@@ -205,5 +205,10 @@ public static class Host
 				+ ", tries vault " + SpringBoardGUI.numberOfTriesLeft + " beam " + BeamBalanceGUI.numberOfTriesLeft
 				+ ", trampoline jumps " + TrampolineGameController.numberOfJumpDone + " faults " + TrampolineGameController.numberOfFaults);
 		}
+		if (UnityEngine.Object.FindObjectOfType<BalanceMeter>() != null && GameObject.Find("Player") != null)
+		{
+			Engine.Say("beam: balance " + BalanceMeter.balance.ToString("0.00", CultureInfo.InvariantCulture) + ", jumps " + BeamBalanceGameController.numberOfJumpDone
+				+ ", tricks in a row " + BeamBalanceGameController.numberOfTricksInARow + ", athlete at " + GameObject.Find("Player").transform.position);
+		}
 	}
 }

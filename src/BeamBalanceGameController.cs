@@ -213,6 +213,9 @@ public class BeamBalanceGameController : MonoBehaviour
 		BalanceMeter.lastBalance = 1.0f;
 		beamCollider.enabled =true;
 		Game.gameState = Game.GameState.Playing;
+		// A fall by the meter marked the player crashed; standing again clears it so landings
+		// and tricks count again.
+		playerScript.hasCrashed = false;
 		InGameScriptRefrences.gameUIController.EnableTouchCollider();
 		
 		playerScript.transform.position = new Vector3(-32.0f,-0.5f,0);

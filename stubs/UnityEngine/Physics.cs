@@ -1,6 +1,7 @@
 // Stand-in for the engine's physics (UnityEngine), plain and in the x-y plane: gravity, impulses,
-// boxes that a moving body rests on, OnCollisionEnter once per contact, trigger enter/exit and
-// raycasts against boxes. Written for this build from the game's calls; not the engine's source.
+// steady pushes (ConstantForce), boxes that a moving body rests on, OnCollisionEnter once per
+// contact, trigger enter/exit and raycasts against boxes. Written for this build from the game's
+// calls; not the engine's source.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -29,6 +30,12 @@ namespace UnityEngine
 				case ForceMode.VelocityChange: velocity += f; break;
 			}
 		}
+	}
+
+	/// <summary>Adds its force to its object's body at every physics step, as a steady push.</summary>
+	public class ConstantForce : Behaviour
+	{
+		public Vector3 force;
 	}
 
 	public class Collider : Component
@@ -69,6 +76,7 @@ namespace UnityEngine
 	{
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 		const float Touching = 0.002f;
+		const float Friction = 0.6f;
 		static readonly HashSet<Tuple<Collider, Collider>> contacts = new HashSet<Tuple<Collider, Collider>>();
 		static readonly HashSet<Tuple<Collider, Collider>> inside = new HashSet<Tuple<Collider, Collider>>();
 
@@ -83,9 +91,12 @@ namespace UnityEngine
 			return Engine.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<BoxCollider>()).Where(b => b.Live).ToList();
 		}
 
+		/// <summary>Boxes meet in x and y (with the slack) only where their depths along z overlap too:
+		/// the HUD's controls, in front of the world, are never in its way.</summary>
 		static bool Overlap(Vector3 amin, Vector3 amax, Vector3 bmin, Vector3 bmax, float slack)
 		{
-			return amin.x < bmax.x + slack && amax.x > bmin.x - slack && amin.y < bmax.y + slack && amax.y > bmin.y - slack;
+			return amin.x < bmax.x + slack && amax.x > bmin.x - slack && amin.y < bmax.y + slack && amax.y > bmin.y - slack
+				&& amin.z < bmax.z && amax.z > bmin.z;
 		}
 
 		internal static void Step(float dt)
@@ -99,6 +110,8 @@ namespace UnityEngine
 				if (!body.isKinematic)
 				{
 					if (body.useGravity) { body.velocity += gravity * dt; }
+					ConstantForce push = body.GetComponent<ConstantForce>();
+					if (push != null && push.enabled) { body.velocity += push.force / body.mass * dt; }
 					body.velocity += body.force * dt;
 					body.force = Vector3.zero;
 					Vector3 pos = body.transform.position;
@@ -125,14 +138,22 @@ namespace UnityEngine
 				if (other == own || other.isTrigger || other.gameObject == own.gameObject) { continue; }
 				Vector3 omin, omax;
 				other.Bounds(other.transform.position, out omin, out omax);
-				if (!Overlap(min, max, omin, omax, 0)) { continue; }
+				// Sliding along a box it rests on (within the touching distance) is no hit.
+				if (!Overlap(min, max, omin, omax, -Touching)) { continue; }
 				Vector3 fmin, fmax;
 				own.Bounds(from, out fmin, out fmax);
 				if (Overlap(fmin, fmax, omin, omax, -Touching)) { continue; }
 				float delta = axis == 0 ? to.x - from.x : to.y - from.y;
 				float push = delta > 0 ? (axis == 0 ? omin.x - max.x : omin.y - max.y) : (axis == 0 ? omax.x - min.x : omax.y - min.y);
 				if (axis == 0) { to.x += push; body.velocity.x = 0; }
-				else { to.y += push; body.velocity.y = 0; }
+				else
+				{
+					to.y += push;
+					// Friction of the box below (the default material's 0.6): the stop takes up to
+					// 0.6 of the vertical speed off the sliding speed, so a landed body comes to rest.
+					if (delta < 0) { body.velocity.x = Math.Sign(body.velocity.x) * Math.Max(0, Math.Abs(body.velocity.x) + Friction * body.velocity.y); }
+					body.velocity.y = 0;
+				}
 				own.Bounds(to, out min, out max);
 			}
 			return to;
@@ -174,6 +195,8 @@ namespace UnityEngine
 				else if (!touching) { contacts.Remove(pair); }
 			}
 			inside.RemoveWhere(p => !p.Item1 || !p.Item2 || !((BoxCollider)p.Item2).Live);
+			// A contact ends when a collider is switched off, so switched on again it is met anew.
+			contacts.RemoveWhere(p => !p.Item1 || !p.Item2 || !((BoxCollider)p.Item2).Live);
 		}
 
 		public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, float.PositiveInfinity); }
