@@ -9,52 +9,52 @@ using UnityEngine;
 
 public static class NotificationServer
 {
-    const string NotificationUrl = "https://api.scoreoid.com/v1/getNotification";
+	const string NotificationUrl = "https://api.scoreoid.com/v1/getNotification";
 
-    static readonly List<KeyValuePair<string, string>> held = new List<KeyValuePair<string, string>>();
+	static readonly List<KeyValuePair<string, string>> held = new List<KeyValuePair<string, string>>();
 
-    static NotificationServer()
-    {
-        Engine.OnReset += () => held.Clear();
-    }
+	static NotificationServer()
+	{
+		Engine.OnReset += () => held.Clear();
+	}
 
-    /// <summary>Keeps a notification for the server to answer with (in the order held).</summary>
-    public static void Hold(string title, string content)
-    {
-        held.Add(new KeyValuePair<string, string>(title, content));
-    }
+	/// <summary>Keeps a notification for the server to answer with (in the order held).</summary>
+	public static void Hold(string title, string content)
+	{
+		held.Add(new KeyValuePair<string, string>(title, content));
+	}
 
-    /// <summary>True for the URL ScoroidScript posts to.</summary>
-    public static bool Answers(string url)
-    {
-        return url == NotificationUrl;
-    }
+	/// <summary>True for the URL ScoroidScript posts to.</summary>
+	public static bool Answers(string url)
+	{
+		return url == NotificationUrl;
+	}
 
-    /// <summary>
-    /// The JSON text {"notifications":{"game_notification":[{"GameNotification":{"title":..,
-    /// "content":..}}, ...]}} of the held notifications; null (the request fails) when nothing is
-    /// held or the URL is not this server's.
-    /// </summary>
-    public static string Respond(string url, WWWForm form)
-    {
-        if (!Answers(url) || held.Count == 0)
-            return null;
-        var list = new JsonArray();
-        foreach (var notification in held)
-        {
-            list.Add(new JsonObject
-            {
-                ["GameNotification"] = new JsonObject
-                {
-                    ["title"] = notification.Key,
-                    ["content"] = notification.Value,
-                },
-            });
-        }
-        var root = new JsonObject
-        {
-            ["notifications"] = new JsonObject { ["game_notification"] = list },
-        };
-        return root.ToJsonString(new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping });
-    }
+	/// <summary>
+	/// The JSON text {"notifications":{"game_notification":[{"GameNotification":{"title":..,
+	/// "content":..}}, ...]}} of the held notifications; null (the request fails) when nothing is
+	/// held or the URL is not this server's.
+	/// </summary>
+	public static string Respond(string url, WWWForm form)
+	{
+		if (!Answers(url) || held.Count == 0)
+			return null;
+		var list = new JsonArray();
+		foreach (var notification in held)
+		{
+			list.Add(new JsonObject
+			{
+				["GameNotification"] = new JsonObject
+				{
+					["title"] = notification.Key,
+					["content"] = notification.Value,
+				},
+			});
+		}
+		var root = new JsonObject
+		{
+			["notifications"] = new JsonObject { ["game_notification"] = list },
+		};
+		return root.ToJsonString(new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping });
+	}
 }

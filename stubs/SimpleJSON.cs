@@ -8,52 +8,52 @@ using System.Text.Json.Nodes;
 
 namespace SimpleJSON
 {
-    public static class JSON
-    {
-        public static JSONNode Parse(string text)
-        {
-            return new JSONNode(JsonNode.Parse(text));
-        }
-    }
+	public static class JSON
+	{
+		public static JSONNode Parse(string text)
+		{
+			return new JSONNode(JsonNode.Parse(text));
+		}
+	}
 
-    public class JSONNode
-    {
-        static readonly JsonSerializerOptions textOptions =
-            new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+	public class JSONNode
+	{
+		static readonly JsonSerializerOptions textOptions =
+			new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
-        readonly JsonNode node;
+		readonly JsonNode node;
 
-        internal JSONNode(JsonNode node)
-        {
-            this.node = node;
-        }
+		internal JSONNode(JsonNode node)
+		{
+			this.node = node;
+		}
 
-        public JSONNode this[string key]
-        {
-            get
-            {
-                JsonNode child = null;
-                var obj = node as JsonObject;
-                if (obj != null)
-                    obj.TryGetPropertyValue(key, out child);
-                return new JSONNode(child);
-            }
-        }
+		public JSONNode this[string key]
+		{
+			get
+			{
+				JsonNode child = null;
+				var obj = node as JsonObject;
+				if (obj != null)
+					obj.TryGetPropertyValue(key, out child);
+				return new JSONNode(child);
+			}
+		}
 
-        public JSONNode this[int index]
-        {
-            get
-            {
-                var array = node as JsonArray;
-                if (array == null || index < 0 || index >= array.Count)
-                    return new JSONNode(null);
-                return new JSONNode(array[index]);
-            }
-        }
+		public JSONNode this[int index]
+		{
+			get
+			{
+				var array = node as JsonArray;
+				if (array == null || index < 0 || index >= array.Count)
+					return new JSONNode(null);
+				return new JSONNode(array[index]);
+			}
+		}
 
-        public override string ToString()
-        {
-            return node == null ? string.Empty : node.ToJsonString(textOptions);
-        }
-    }
+		public override string ToString()
+		{
+			return node == null ? string.Empty : node.ToJsonString(textOptions);
+		}
+	}
 }
