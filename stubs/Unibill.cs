@@ -27,27 +27,6 @@ namespace Unibill
 
 public static class Unibiller
 {
-	// The ids of src/Constants.cs kPurchaseKeys (this assembly cannot see the game's Constants).
-	static readonly string[] ids =
-	{
-		"com.selterex.gv.unlockallplayers",
-		"com.selterex.gv.unlockallmoves",
-		"com.selterex.gv.kidsmode",
-		"com.selterex.gv.speedboost",
-		"com.selterex.gv.jumpboost",
-		"com.selterex.gv.landboost",
-		"com.selterex.gv.flipboost",
-		"com.selterex.gv.tramptricks",
-		"com.selterex.gv.tramplanding",
-		"com.selterex.gv.trampjump",
-		"com.selterex.gv.trampcenter",
-		"com.selterex.gv.trampendless",
-		"com.selterex.gv.beammoves",
-		"com.selterex.gv.beamlanding",
-		"com.selterex.gv.beambalance",
-		"com.selterex.gv.beamendless",
-	};
-
 	static readonly Dictionary<string, PurchasableItem> items = new Dictionary<string, PurchasableItem>();
 
 	public static event Action<PurchaseFailedEvent> onPurchaseFailed;
@@ -55,8 +34,6 @@ public static class Unibiller
 
 	static Unibiller()
 	{
-		foreach (var id in ids)
-			items[id] = new PurchasableItem { Id = id, localizedPriceString = "$0.99", isoCurrencySymbol = "USD" };
 		Engine.OnReset += () =>
 		{
 			onPurchaseFailed = null;
@@ -68,11 +45,16 @@ public static class Unibiller
 	{
 	}
 
-	/// <summary>The item with this id, or null when there is none.</summary>
+	/// <summary>The item with this id, priced alike for every id the game's store asks for; null
+	/// for no id.</summary>
 	public static PurchasableItem GetPurchasableItemById(string id)
 	{
+		if (id == null)
+			return null;
 		PurchasableItem item;
-		return id != null && items.TryGetValue(id, out item) ? item : null;
+		if (!items.TryGetValue(id, out item))
+			items[id] = item = new PurchasableItem { Id = id, localizedPriceString = "$0.99", isoCurrencySymbol = "USD" };
+		return item;
 	}
 
 	/// <summary>Always answered unpaid: says so and raises onPurchaseFailed.</summary>
@@ -91,8 +73,6 @@ public static class Unibiller
 	public static void CompletePurchaseForTest(string id)
 	{
 		var item = GetPurchasableItemById(id);
-		if (item == null)
-			throw new ArgumentException("no purchasable item with id " + id, "id");
 		var handler = onPurchaseCompleteEvent;
 		if (handler != null)
 			handler(new PurchaseEvent { PurchasedItem = item });
