@@ -7,10 +7,6 @@ using Xunit;
 /// <summary>Jobs 13 to 15 on the beam, played through the host, and the balance rules.</summary>
 public class BeamTests
 {
-	/// <summary>Taps that bring the athlete into the jump zone (-6 to -11) near full speed.</summary>
-	static readonly string[] RunUp = Enumerable.Repeat("tap Run Button", 5)
-		.Concat(Enumerable.Repeat(new[] { "wait 0.3", "tap Run Button" }, 4).SelectMany(pair => pair)).Concat(new[] { "wait 0.3" }).ToArray();
-
 	/// <summary>Enough taps to fill the meter from any level it can be at.</summary>
 	static readonly string[] Steady = Enumerable.Repeat("tap Balance Button", 40).Concat(new[] { "wait 0.2" }).ToArray();
 
@@ -24,18 +20,8 @@ public class BeamTests
 		Game.isBeamBalanceEndlessModeOn = endless;
 		Application.LoadLevel("Beam Balance");
 		Engine.Step();
-		Play.Do(RunUp);
+		Play.Do(Play.RunUp);
 		Play.Do("tap Normal Jump Button", "wait 2.5");
-	}
-
-	static string Text(string name)
-	{
-		return Play.Find(name).GetComponent<TextMesh>().text;
-	}
-
-	static PlayerScript Athlete()
-	{
-		return Play.Find("Player").GetComponent<PlayerScript>();
 	}
 
 	static void Until(Func<bool> done)
@@ -61,14 +47,14 @@ public class BeamTests
 		Assert.Equal(1, BeamBalanceGameController.numberOfJumpDone);
 		Assert.Equal(1000, LevelManager.stuntScore);
 		Assert.InRange(BalanceMeter.balance, 0.5f, 0.7f);
-		Assert.Equal("00:27", Text("Beam Time"));
+		Assert.Equal("00:27", Play.Text("Beam Time"));
 		Play.Do(Steady);
 		Play.Do("tilt -1", "wait 4.7", "tilt 0");
-		Assert.InRange(Athlete().transform.position.x, -35.5f, -33f);
+		Assert.InRange(Play.Athlete().transform.position.x, -35.5f, -33f);
 		Assert.Null(Play.Find("Landing Button"));
 
 		Play.Do("swipe up", "wait 0.6", "swipe right", "wait 1", "press Landing Button", "wait 1", "release Landing Button");
-		Assert.Equal(PlayerScript.PlayerState.HasJumpedFromSaddle, Athlete().playerState);
+		Assert.Equal(PlayerScript.PlayerState.HasJumpedFromSaddle, Play.Athlete().playerState);
 		Assert.Equal(Game.GameState.Finish, Game.gameState);
 		Assert.Equal(2000, LevelManager.stuntScore);
 		Assert.True(LevelManager.landingScore > 0);
@@ -88,8 +74,8 @@ public class BeamTests
 		Assert.Equal(Game.GameState.Start, Game.gameState);
 		Play.Do("wait 2.5");
 		Assert.Equal(Game.GameState.Playing, Game.gameState);
-		Assert.Equal(-32f, Athlete().transform.position.x);
-		Assert.False(Athlete().hasCrashed);
+		Assert.Equal(-32f, Play.Athlete().transform.position.x);
+		Assert.False(Play.Athlete().hasCrashed);
 		Play.Do("swipe up", "wait 1.6");
 		Assert.True(BalanceMeter.balance < 1f);
 		Play.Do(Steady);
@@ -106,13 +92,13 @@ public class BeamTests
 		Assert.True(InGameScriptRefrences.soundFxManager.clockTickSound.isPlaying);
 		Until(() => gui.timeLeft == 5);
 		Assert.True(bell.isPlaying);
-		Assert.Equal("00:05", Text("Beam Time"));
+		Assert.Equal("00:05", Play.Text("Beam Time"));
 
 		Play.Do("wait 5.1");
 		Assert.Equal(Game.GameState.GameOver, Game.gameState);
 		Assert.True(LevelManager.isTimeUp);
 		Play.Do("wait 2.5");
-		Assert.Equal("Perform stunts and jump before time runs out", Text("Time Out Text"));
+		Assert.Equal("Perform stunts and jump before time runs out", Play.Text("Time Out Text"));
 		Assert.Null(Play.Find("Bad Landing Text"));
 		Assert.NotNull(Play.Find("Over Restart"));
 		Play.Do("tap Over Restart", "wait 1");
@@ -130,7 +116,7 @@ public class BeamTests
 		Assert.Equal(1000, LevelManager.stuntScore);
 		Assert.Equal(1f, BalanceMeter.balance);
 		Play.Do("tilt -1", "wait 4.7", "tilt 0", "swipe up", "wait 3");
-		Assert.True(Athlete().hasLandedSuccessfully);
+		Assert.True(Play.Athlete().hasLandedSuccessfully);
 		Assert.Equal(Game.GameState.Finish, Game.gameState);
 		Assert.Equal(Mathf.RoundToInt(LevelManager.landingDistance * 1000f / 2f), LevelManager.landingScore);
 	}
@@ -142,23 +128,23 @@ public class BeamTests
 	public void EndlessCountsTricksGetsUpAfterAFallSavesTheBestAndFinishes()
 	{
 		StartBeam(true, "beamBalanceEndlessPlay");
-		Assert.Equal("Best", Text("Score Label"));
+		Assert.Equal("Best", Play.Text("Score Label"));
 		foreach (string stunt in new[] { "swipe right", "swipe left" })
 		{
 			Play.Do(Steady);
 			Play.Do("swipe up", "wait 0.6", stunt, "wait 1");
 		}
-		Assert.Equal("Stunts : 2", Text("Beam Time"));
+		Assert.Equal("Stunts : 2", Play.Text("Beam Time"));
 		Assert.Equal(2, PlayerPrefs.GetInt("Endless Score Beam"));
 
 		Play.Do("wait 6");
 		Assert.Equal(3, BeamBalanceGUI.numberOfTriesLeft);
-		Assert.Equal(-32f, Athlete().transform.position.x);
-		Assert.Equal("Stunts : 0", Text("Beam Time"));
-		Assert.Equal("2", Text("Beam Score"));
+		Assert.Equal(-32f, Play.Athlete().transform.position.x);
+		Assert.Equal("Stunts : 0", Play.Text("Beam Time"));
+		Assert.Equal("2", Play.Text("Beam Score"));
 		Play.Do(Steady);
 		Play.Do("swipe up", "wait 0.6", "swipe right", "wait 1");
-		Assert.Equal("Stunts : 1", Text("Beam Time"));
+		Assert.Equal("Stunts : 1", Play.Text("Beam Time"));
 
 		Play.Do(Steady);
 		Play.Do("tilt -1", "wait 0.4", "tilt 0", "swipe up", "wait 1.5", "press Landing Button", "wait 1.5");
@@ -177,34 +163,34 @@ public class BeamTests
 	{
 		Play.Start();
 		Play.Do("wait 0.3", "tap Beam Balance", "wait 1", "tap Andrew", "tap Play Event", "wait 1");
-		Assert.StartsWith("Keep tapping the run", Text("Instruction Text"));
-		Play.Do(RunUp);
+		Assert.StartsWith("Keep tapping the run", Play.Text("Instruction Text"));
+		Play.Do(Play.RunUp);
 		Assert.Equal(0, Time.timeScale);
-		Assert.StartsWith("Tap the jump button", Text("Instruction Text"));
+		Assert.StartsWith("Tap the jump button", Play.Text("Instruction Text"));
 		Play.Do("tap Normal Jump Button", "wait 2");
-		Assert.StartsWith("Keep tapping the \nbalance", Text("Instruction Text"));
+		Assert.StartsWith("Keep tapping the \nbalance", Play.Text("Instruction Text"));
 		Play.Do(Steady);
-		Assert.StartsWith("Tilt the device", Text("Instruction Text"));
+		Assert.StartsWith("Tilt the device", Play.Text("Instruction Text"));
 		Play.Do("wait 6");
 		Assert.Equal(0, Time.timeScale);
-		Assert.StartsWith("Swipe up to jump", Text("Instruction Text"));
+		Assert.StartsWith("Swipe up to jump", Play.Text("Instruction Text"));
 		Play.Do("swipe up", "wait 2");
 		Play.Do(Steady);
-		Until(() => Text("Instruction Text").StartsWith("Jump Off the beam"));
+		Until(() => Play.Text("Instruction Text").StartsWith("Jump Off the beam"));
 		Assert.Equal(10, InGameScriptRefrences.gameUIController.balanceBeamGUI.timeLeft);
 		Play.Do("wait 5.1");
-		Assert.StartsWith("Move to the final", Text("Instruction Text"));
+		Assert.StartsWith("Move to the final", Play.Text("Instruction Text"));
 		Play.Do("tilt -1", "wait 4.7", "tilt 0");
-		Assert.Equal("00:05", Text("Beam Time"));
+		Assert.Equal("00:05", Play.Text("Beam Time"));
 
 		Play.Do("swipe up", "wait 1.5");
 		Assert.Equal(0, Time.timeScale);
-		Assert.StartsWith("When in the air swipe", Text("Instruction Text"));
+		Assert.StartsWith("When in the air swipe", Play.Text("Instruction Text"));
 		Play.Do("swipe right", "wait 1.2");
 		Assert.Equal(0, Time.timeScale);
-		Assert.StartsWith("Tap and Hold the", Text("Instruction Text"));
+		Assert.StartsWith("Tap and Hold the", Play.Text("Instruction Text"));
 		Play.Do("press Landing Button", "wait 1", "release Landing Button", "wait 2");
-		Assert.True(Athlete().hasLandedSuccessfully);
+		Assert.True(Play.Athlete().hasLandedSuccessfully);
 		Assert.Equal("Tutorial Finished", EtceteraAndroid.OpenAlert.Title);
 		Assert.Equal(1, PlayerPrefs.GetInt("Beam Balance Tutorial Played"));
 	}

@@ -50,6 +50,21 @@ public static class Play
 		return Output.Any(line => line.Contains(text));
 	}
 
+	/// <summary>Taps that bring a vault or beam athlete to about x -10, in the jump zone (-6 to
+	/// -11), at close to full speed.</summary>
+	public static readonly string[] RunUp = Enumerable.Repeat("tap Run Button", 5)
+		.Concat(Enumerable.Repeat(new[] { "wait 0.3", "tap Run Button" }, 4).SelectMany(pair => pair)).Concat(new[] { "wait 0.3" }).ToArray();
+
+	public static string Text(string name)
+	{
+		return Find(name).GetComponent<TextMesh>().text;
+	}
+
+	public static PlayerScript Athlete()
+	{
+		return Find("Player").GetComponent<PlayerScript>();
+	}
+
 	public static GameObject Find(string name)
 	{
 		return GameObject.Find(name);

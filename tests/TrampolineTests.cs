@@ -28,11 +28,6 @@ public class TrampolineTests
 		Play.Do("swipe up");
 	}
 
-	static string Text(string name)
-	{
-		return Play.Find(name).GetComponent<TextMesh>().text;
-	}
-
 	/// <summary>A fresh run straight into the trampoline, tutorial off, after the purchases given.</summary>
 	static void StartTrampoline(int athlete, params string[] owned)
 	{
@@ -74,7 +69,7 @@ public class TrampolineTests
 			if (Jumps == 6) { StuntBefore(0.8f); }
 		}
 		Play.Do("wait 0.3");
-		Assert.Equal("Jump : 15/15", Text("Jump Count"));
+		Assert.Equal("Jump : 15/15", Play.Text("Jump Count"));
 		Assert.Null(Play.Find("Jump Button"));
 		Assert.NotNull(Play.Find("Landing Button"));
 		WaitFor(() => Rising < 0 && Athlete.position.y < 0);
@@ -181,7 +176,7 @@ public class TrampolineTests
 		Game.trampolineTutorialPlayed = 1;
 		Play.Do("tap Trampoline Endless", "wait 1", "tap Andrew", "tap Play Event", "wait 1");
 		Assert.Null(Play.Find("Life 1"));
-		Assert.Equal("Best", Text("Score Label"));
+		Assert.Equal("Best", Play.Text("Score Label"));
 		Bounce();
 		for (int i = 0; i < 2; i++)
 		{
@@ -189,7 +184,7 @@ public class TrampolineTests
 			StuntBefore(0.9f);
 		}
 		Play.Do("wait 0.5");
-		Assert.Equal("Stunts : 2", Text("Jump Count"));
+		Assert.Equal("Stunts : 2", Play.Text("Jump Count"));
 		Assert.Equal(2, PlayerPrefs.GetInt("Endless Score Trampoline"));
 
 		WaitFor(() => Rising < 0 && Athlete.position.y < -1);
@@ -198,8 +193,8 @@ public class TrampolineTests
 		Assert.Equal("Current Score: 2\n\nBest Score: 2", EtceteraAndroid.OpenAlert.Message);
 		Play.Do("alert OK", "wait 3");
 		Assert.True(Play.Said("[scene] Trampoline loaded"));
-		Assert.Equal("Stunts : 0", Text("Jump Count"));
-		Assert.Equal("2", Text("Trampoline Score"));
+		Assert.Equal("Stunts : 0", Play.Text("Jump Count"));
+		Assert.Equal("2", Play.Text("Trampoline Score"));
 	}
 
 	/// <summary>Job 15, from the menu: the first trampoline game is the tutorial; each jump's
@@ -210,21 +205,21 @@ public class TrampolineTests
 	{
 		Play.Start();
 		Play.Do("wait 0.3", "tap Trampoline", "wait 1", "tap Andrew", "tap Play Event", "wait 1");
-		Assert.Equal("Jump : 0/3", Text("Jump Count"));
+		Assert.Equal("Jump : 0/3", Play.Text("Jump Count"));
 		string[] tops = { "When in the air swipe", "Tilt device", "Watch out for Jump" };
 		for (int jump = 0; jump < 3; jump++)
 		{
-			Assert.StartsWith("Tap on Jump Button", Text("Instruction Text"));
+			Assert.StartsWith("Tap on Jump Button", Play.Text("Instruction Text"));
 			Play.Do("tap Jump Button");
 			WaitFor(() => Time.timeScale == 0);
-			Assert.StartsWith(tops[jump], Text("Instruction Text"));
+			Assert.StartsWith(tops[jump], Play.Text("Instruction Text"));
 			Assert.NotNull(Play.Find("Swipe Up Arrow"));
 			Play.Do("swipe up");
 			Assert.Equal(1, Time.timeScale);
 			Assert.Equal(1000 * (jump + 1), LevelManager.stuntScore);
 			WaitFor(() => Time.timeScale == 0);
 		}
-		Assert.StartsWith("Tap and Hold the \nLand Button", Text("Instruction Text"));
+		Assert.StartsWith("Tap and Hold the \nLand Button", Play.Text("Instruction Text"));
 		Assert.NotNull(Play.Find("Land Hand"));
 		Assert.True(Athlete.position.y > -2);
 		Play.Do("press Landing Button", "wait 3");

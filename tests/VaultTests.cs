@@ -7,13 +7,8 @@ using Xunit;
 /// <summary>Jobs 7 to 11, 15 to 17 and 19 in the vault, played through the host.</summary>
 public class VaultTests
 {
-	/// <summary>Taps that bring the athlete to about x -10, in the jump zone (-6 to -11), at
-	/// close to full speed.</summary>
-	static readonly string[] RunUp = Enumerable.Repeat("tap Run Button", 5)
-		.Concat(Enumerable.Repeat(new[] { "wait 0.3", "tap Run Button" }, 4).SelectMany(pair => pair)).Concat(new[] { "wait 0.3" }).ToArray();
-
 	/// <summary>Jump, two stunts once off the table, land held before the floor.</summary>
-	static readonly string[] GoodVault = RunUp.Concat(new[] { "tap Normal Jump Button", "wait 1.6", "swipe up", "wait 0.7",
+	static readonly string[] GoodVault = Play.RunUp.Concat(new[] { "tap Normal Jump Button", "wait 1.6", "swipe up", "wait 0.7",
 		"swipe down", "wait 0.5", "press Landing Button", "wait 2", "release Landing Button" }).ToArray();
 
 	/// <summary>A fresh run straight into the vault, tutorial off, after the purchases given
@@ -28,21 +23,11 @@ public class VaultTests
 		Play.Do("wait 0.5");
 	}
 
-	static string Text(string name)
-	{
-		return Play.Find(name).GetComponent<TextMesh>().text;
-	}
-
 	static string Screen()
 	{
 		Play.Output.Clear();
 		Play.Do("show");
 		return Play.Output.First(line => line.StartsWith("GUI camera on: ")).Substring("GUI camera on: ".Length);
-	}
-
-	static PlayerScript Athlete()
-	{
-		return Play.Find("Player").GetComponent<PlayerScript>();
 	}
 
 	/// <summary>Jobs 7 and 19: a whole round, its points popup, score, medal and the finish
@@ -51,7 +36,7 @@ public class VaultTests
 	public void VaultRoundScoresCountsUpAndAwardsTheMedal()
 	{
 		StartVault();
-		Play.Do(RunUp);
+		Play.Do(Play.RunUp);
 		Play.Do("tap Normal Jump Button", "wait 1.6", "swipe up", "wait 0.25", "show");
 		Assert.True(Play.Said("text Points: +1000"));
 		Play.Do("wait 0.35", "swipe down", "wait 0.6", "press Landing Button", "wait 2", "release Landing Button");
@@ -66,13 +51,13 @@ public class VaultTests
 		Assert.Equal(0, Play.Find("Landing Mat").GetComponent<PackedSprite>().CurAnimIndex);
 
 		Play.Do("wait 6");
-		int total = int.Parse(Text("Total Score"));
+		int total = int.Parse(Play.Text("Total Score"));
 		Assert.InRange(total, 1, (int)round - 1);
 		Play.Do("wait 4");
-		Assert.Equal(((int)round).ToString(), Text("Total Score"));
-		Assert.Equal(((int)LevelManager.landingScore).ToString(), Text("Landing Points"));
-		Assert.Equal("2500", Text("Stunt Points"));
-		Assert.Equal("2", Text("Stunts Count"));
+		Assert.Equal(((int)round).ToString(), Play.Text("Total Score"));
+		Assert.Equal(((int)LevelManager.landingScore).ToString(), Play.Text("Landing Points"));
+		Assert.Equal("2500", Play.Text("Stunt Points"));
+		Assert.Equal("2", Play.Text("Stunts Count"));
 		PackedSprite shown = InGameScriptRefrences.gameUIController.gameFinishPopupScript.medalImages[0];
 		Assert.Equal((int)medal - 1, shown.CurAnimIndex);
 		Assert.Equal(0.4f, shown.transform.parent.localScale.x, 3);
@@ -87,7 +72,7 @@ public class VaultTests
 	public void FaultsCostTriesAndThirdCrashInARowOffersKidsMode()
 	{
 		StartVault();
-		Play.Do(RunUp);
+		Play.Do(Play.RunUp);
 		Play.Do("wait 3");
 		Assert.True(LevelManager.isFootFault);
 		Assert.Equal(2, SpringBoardGUI.numberOfTriesLeft);
@@ -95,17 +80,17 @@ public class VaultTests
 		Assert.Null(Play.Find("Over Restart"));
 
 		Play.Do("tap Over Continue", "wait 1");
-		Play.Do(RunUp);
+		Play.Do(Play.RunUp);
 		Play.Do("tap Normal Jump Button", "wait 7");
-		Assert.True(Athlete().hasCrashed);
+		Assert.True(Play.Athlete().hasCrashed);
 		Assert.True(Play.Find("Bad Landing Text").activeSelf);
 		Assert.Null(Play.Find("Foot Fault Text"));
 		Assert.Equal(1, SpringBoardGUI.numberOfTriesLeft);
 
 		Play.Do("tap Over Continue", "wait 1");
-		Play.Do(RunUp);
+		Play.Do(Play.RunUp);
 		Play.Do("tap Normal Jump Button", "wait 3", "press Landing Button", "wait 0.2", "swipe right", "wait 4");
-		Assert.True(Athlete().hasCrashed);
+		Assert.True(Play.Athlete().hasCrashed);
 		Assert.Equal(0, SpringBoardGUI.numberOfTriesLeft);
 		Assert.Null(Play.Find("Over Continue"));
 		Assert.Null(EtceteraAndroid.OpenAlert);
@@ -114,7 +99,7 @@ public class VaultTests
 		Assert.Equal(3, SpringBoardGUI.numberOfTriesLeft);
 		Assert.Equal(0, LevelManager.currentRoundIndex);
 		Random.seed = 2;
-		Play.Do(RunUp);
+		Play.Do(Play.RunUp);
 		Play.Do("tap Normal Jump Button", "wait 8");
 		Assert.Equal(3, LevelManager.numberOfTimesCrashedInARow);
 		Assert.Equal("Kid's Mode", EtceteraAndroid.OpenAlert.Title);
@@ -133,7 +118,7 @@ public class VaultTests
 
 		StartVault("unlockAllMoves");
 		Assert.Null(Play.Find("Stunts Lock"));
-		Play.Do(RunUp);
+		Play.Do(Play.RunUp);
 		Play.Do("tap Hand Jump Button", "wait 1.6", "tap Tuck Flip", "wait 0.7", "tap Wide Leg Flip");
 		Assert.Equal(2000 + 3000, LevelManager.stuntScore);
 		Assert.Equal(2, LevelManager.tricksPerformedCount);
@@ -218,7 +203,7 @@ public class VaultTests
 		SpringBoardGUI.numberOfTriesLeft = 2;
 		Application.LoadLevel("Spring Board");
 		Play.Do("wait 0.5");
-		Play.Do(RunUp);
+		Play.Do(Play.RunUp);
 		Play.Do("wait 3", "tap Over Video");
 		Assert.True(PSDKMgr.RewardedAdOpen);
 		Play.Do("ad reward yes", "wait 1");
@@ -226,7 +211,7 @@ public class VaultTests
 		Assert.Equal(1, LevelManager.currentRoundIndex);
 		Assert.Equal(Game.GameState.Playing, Game.gameState);
 
-		Play.Do(RunUp);
+		Play.Do(Play.RunUp);
 		Play.Do("wait 3", "tap Over Video", "ad reward no", "wait 1");
 		Assert.Equal(0, LevelManager.currentRoundIndex);
 		Assert.Equal(3, SpringBoardGUI.numberOfTriesLeft);
@@ -240,30 +225,30 @@ public class VaultTests
 		Play.Start();
 		Play.Do("wait 0.3", "tap Play", "wait 1", "tap Vault", "wait 1", "tap Andrew", "tap Play Event", "wait 1.5");
 		Assert.Equal(1, Game.isTutorialOn);
-		Assert.StartsWith("Keep tapping the run", Text("Instruction Text"));
-		Play.Do(RunUp);
+		Assert.StartsWith("Keep tapping the run", Play.Text("Instruction Text"));
+		Play.Do(Play.RunUp);
 		Play.Do("wait 0.3");
 		Assert.Equal(0, Time.timeScale);
-		Assert.StartsWith("Tap one of the jump", Text("Instruction Text"));
+		Assert.StartsWith("Tap one of the jump", Play.Text("Instruction Text"));
 		Play.Do("tap Hand Jump Button", "wait 3");
 		Assert.Equal(0, Time.timeScale);
-		Assert.StartsWith("When in the air swipe", Text("Instruction Text"));
+		Assert.StartsWith("When in the air swipe", Play.Text("Instruction Text"));
 		Play.Do("swipe up", "wait 1.3");
 		Assert.Equal(1000, LevelManager.stuntScore);
 		Assert.Equal(0, Time.timeScale);
-		Assert.StartsWith("After you perform", Text("Instruction Text"));
+		Assert.StartsWith("After you perform", Play.Text("Instruction Text"));
 		Play.Do("press Landing Button", "wait 1", "release Landing Button", "wait 2");
-		Assert.True(Athlete().hasLandedSuccessfully);
+		Assert.True(Play.Athlete().hasLandedSuccessfully);
 		Assert.Equal("Tutorial Finished", EtceteraAndroid.OpenAlert.Title);
 		Assert.Equal(1, PlayerPrefs.GetInt("Spring Tutorial Played"));
 
 		Play.Do("alert Play Now", "tap Tutorial Button", "alert OK", "wait 1");
 		Assert.Equal(0, Game.isTutorialOn);
-		Assert.Equal(string.Empty, Text("Instruction Text"));
+		Assert.Equal(string.Empty, Play.Text("Instruction Text"));
 		Assert.True(Play.Find("Tutorial Off 1").activeSelf);
 		Play.Do("tap Tutorial Button", "wait 1");
 		Assert.Equal(1, Game.isTutorialOn);
-		Assert.StartsWith("Keep tapping the run", Text("Instruction Text"));
+		Assert.StartsWith("Keep tapping the run", Play.Text("Instruction Text"));
 	}
 
 	/// <summary>Job 16: kids mode widens the jump area, fixes the speed, hides the land button,
@@ -285,7 +270,7 @@ public class VaultTests
 		Assert.Equal(7, Play.Find("Player").GetComponent<PlayerSpeedController>().currentSpeed);
 		Play.Do("wait 0.8", "tap Normal Jump Button", "wait 9");
 		Assert.True(LevelManager.maxHeightReached > 15);
-		Assert.True(Athlete().hasLandedSuccessfully);
+		Assert.True(Play.Athlete().hasLandedSuccessfully);
 		Assert.Equal(Game.GameState.Finish, Game.gameState);
 	}
 }
