@@ -145,7 +145,7 @@ public static class InGameScene
 		GameObject slot = B.Obj(name, parent, index, 0);
 		slot.transform.localScale = new Vector3(scale, scale, scale);
 		medal = B.Sprite("Medal Image", slot, 0, 0, "Bronze", "Silver", "Gold", "None");
-		ribbon = B.Sprite("Ribbon", slot, 0, -0.5f, "Ribbon", "No Medal Ribbon");
+		ribbon = B.Sprite("Ribbon", slot, 0, -0.5f / scale, "Ribbon", "No Medal Ribbon");
 	}
 
 	static void PausePopup(GameUIController ui)
@@ -288,8 +288,9 @@ public static class InGameScene
 	}
 
 	/// <summary>The run-up the vault and the beam share, in the world at z 0: the floor, the green
-	/// jump zone holding Jump Start and Jump End, the board between Spring Start and Spring End and
-	/// the saddle (the vault's table; the beam's mount). The athlete runs left from x 2.5.</summary>
+	/// jump zone holding Jump Start and Jump End at its ends (in its local units), the board between
+	/// Spring Start and Spring End and the saddle (the vault's table; the beam's mount). The athlete
+	/// runs left from x 2.5.</summary>
 	public static GameObject RunUp(float jumpStart, float jumpEnd, float springStart, float springEnd, float saddleX, float saddleY)
 	{
 		GameObject floor = B.Obj("Floor", null, -95, FloorTop - 0.5f);
@@ -297,8 +298,8 @@ public static class InGameScene
 		GameObject area = B.Obj("Jumping Area", null, (jumpStart + jumpEnd) / 2, FloorTop + 0.01f);
 		area.transform.localScale = new Vector3(jumpStart - jumpEnd, 1, 1);
 		area.AddComponent<MeshRenderer>();
-		B.Obj("Jump Start", area, (jumpStart - jumpEnd) / 2, 0);
-		B.Obj("Jump End", area, (jumpEnd - jumpStart) / 2, 0);
+		B.Obj("Jump Start", area, 0.5f, 0);
+		B.Obj("Jump End", area, -0.5f, 0);
 		B.Obj("Spring Start", null, springStart, FloorTop);
 		B.Obj("Spring End", null, springEnd, FloorTop);
 		B.Sprite("Spring Board Image", null, (springStart + springEnd) / 2, FloorTop + 0.2f, "Spring");

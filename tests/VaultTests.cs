@@ -261,9 +261,8 @@ public class VaultTests
 		Game.springBoardTutorialPlayed = 1;
 		Play.Do("tap Pause Button", "tap Pause Main Menu", "wait 1", "tap Play", "wait 1", "tap Vault", "wait 1", "tap Kids Mode", "tap Play Event", "wait 1.5");
 		Assert.True(Game.isKidsModeOn);
-		GameObject area = Play.Find("Jumping Area");
-		Assert.Equal(7.5f, area.transform.localScale.x);
-		Assert.Equal(-6.5f, area.transform.position.x);
+		Assert.Equal(-2.75f, Play.Find("Jump Start").transform.position.x, 3);
+		Assert.Equal(-10.25f, Play.Find("Jump End").transform.position.x, 3);
 		Assert.False(InGameScriptRefrences.gameUIController.landButton.controlIsEnabled);
 
 		Play.Do("tap Run Button", "wait 0.5");

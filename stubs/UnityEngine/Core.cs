@@ -329,12 +329,18 @@ namespace UnityEngine
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 
-		/// <summary>World position: the parent's position plus the local one (the parent's rotation and
-		/// scale are not applied).</summary>
+		/// <summary>World position: the parent's position plus the parent's rotation of the local one
+		/// scaled by the parent's lossy scale; the setter does the inverse (a zero scale gives 0).</summary>
 		public Vector3 position
 		{
-			get { return parent == null ? localPosition : parent.position + localPosition; }
-			set { localPosition = parent == null ? value : value - parent.position; }
+			get { return parent == null ? localPosition : parent.position + parent.rotation * Vector3.Scale(parent.lossyScale, localPosition); }
+			set
+			{
+				if (parent == null) { localPosition = value; return; }
+				Quaternion r = parent.rotation;
+				Vector3 v = new Quaternion(-r.x, -r.y, -r.z, r.w) * (value - parent.position), s = parent.lossyScale;
+				localPosition = new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
+			}
 		}
 
 		/// <summary>Angles in degrees, each kept in 0..360 as the engine reports them.</summary>
