@@ -21,6 +21,7 @@ public static class AdditiveScenes
 	public static void BuildPodium()
 	{
 		GameObject screen = B.Obj("Podium Screen", null, -49, 40);
+		screen.layer = B.GuiLayer;
 		PodiumScript podium = screen.AddComponent<PodiumScript>();
 		string[] athletes = Enum.GetNames(typeof(Game.PlayerName));
 		// Frames 0-5 the athletes, 6 an empty slot, 7-13 the same cheering.

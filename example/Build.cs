@@ -6,10 +6,14 @@ using UnityEngine;
 /// </summary>
 public static class Build
 {
+	/// <summary>The layer of the in-game GUI, which only the GUI camera shows.</summary>
+	public const int GuiLayer = 8;
+
+	/// <summary>An object at the local point, on its parent's layer.</summary>
 	public static GameObject Obj(string name, GameObject parent = null, float x = 0, float y = 0, float z = 0)
 	{
 		GameObject go = new GameObject(name);
-		if (parent != null) { go.transform.parent = parent.transform; }
+		if (parent != null) { go.transform.parent = parent.transform; go.layer = parent.layer; }
 		go.transform.localPosition = new Vector3(x, y, z);
 		return go;
 	}

@@ -63,10 +63,16 @@ public static class Host
 		return float.Parse(text, CultureInfo.InvariantCulture);
 	}
 
+	/// <summary>The active object NAME where a player could touch it, or null, said why.</summary>
 	static GameObject Find(string name)
 	{
 		GameObject go = GameObject.Find(name);
 		if (go == null) { Engine.Say("(no active object named " + name + ")"); }
+		else if (!OnScreen(go))
+		{
+			Engine.Say("(" + name + " is not on screen)");
+			return null;
+		}
 		return go;
 	}
 
@@ -169,6 +175,18 @@ public static class Host
 		return t.parent == null || Visible(t.parent);
 	}
 
+	/// <summary>Visible, and inside the view of an enabled camera that shows its layer.</summary>
+	static bool OnScreen(GameObject go)
+	{
+		return Visible(go.transform) && UnityEngine.Object.FindObjectsOfType(typeof(Camera)).Cast<Camera>().Any(camera => camera.enabled
+			&& (camera.cullingMask & 1 << go.layer) != 0 && InView(camera.WorldToScreenPoint(go.transform.position)));
+	}
+
+	static bool InView(Vector3 point)
+	{
+		return point.x >= 0 && point.x <= Engine.ScreenWidth && point.y >= 0 && point.y <= Engine.ScreenHeight;
+	}
+
 	/// <summary>Prints what the player would see, and the game's figures.</summary>
 	public static void Show()
 	{
@@ -182,7 +200,7 @@ public static class Host
 				.Select(t => t.gameObject).FirstOrDefault();
 			Engine.Say("GUI camera on: " + (screen != null ? screen.name : at.ToString()));
 		}
-		foreach (TextMesh text in UnityEngine.Object.FindObjectsOfType(typeof(TextMesh)).Cast<TextMesh>().Where(t => t.text.Length > 0 && Visible(t.transform)))
+		foreach (TextMesh text in UnityEngine.Object.FindObjectsOfType(typeof(TextMesh)).Cast<TextMesh>().Where(t => t.text.Length > 0 && OnScreen(t.gameObject)))
 		{
 			Engine.Say("text " + text.name + ": " + text.text.Replace("\n", " / "));
 		}

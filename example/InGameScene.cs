@@ -26,7 +26,8 @@ public class InGame
 /// reads, the script references, Level Manager with the athlete prefabs, the prefabs and sounds,
 /// both cameras, the touch area, the landing button, and the pause, game-over and finish popups.
 /// The HUD sits at the GUI camera (around the origin, z -2 to -4), in front of the world (z 0)
-/// for its raycasts; the podium scene is where MoveCameraToPodium takes the GUI camera.
+/// for its raycasts, on the GUI layer that only the GUI camera shows (the main camera shows the
+/// rest); the podium scene is where MoveCameraToPodium takes the GUI camera.
 /// </summary>
 public static class InGameScene
 {
@@ -45,6 +46,7 @@ public static class InGameScene
 	{
 		InGame game = new InGame();
 		GameObject gui = game.gui = B.Obj("GUI Stuffs", null, 0, 0, -2);
+		gui.layer = B.GuiLayer;
 		GameUIController ui = game.ui = gui.AddComponent<GameUIController>();
 		gui.AddComponent<InGameScriptRefrences>();
 		Hud(game);
@@ -64,6 +66,7 @@ public static class InGameScene
 		main.tag = "MainCamera";
 		Camera camera = game.mainCamera = main.AddComponent<Camera>();
 		camera.orthographicSize = 3;
+		camera.cullingMask = ~(1 << B.GuiLayer);
 		main.AddComponent<CameraFollowScript>().followSpeed = 5;
 		ZoomCameraScript zoom = main.AddComponent<ZoomCameraScript>();
 		zoom.zoomSpeed = 2;
@@ -76,7 +79,7 @@ public static class InGameScene
 		GameObject cameraObject = B.Obj("GUI Camera Object");
 		cameraObject.AddComponent<InGameIPadSettings>();
 		GameObject guiCamera = B.Obj("GUI Camera", cameraObject, 0, 0, -10);
-		guiCamera.AddComponent<Camera>();
+		guiCamera.AddComponent<Camera>().cullingMask = 1 << B.GuiLayer;
 		guiCamera.AddComponent<GUICameraScript>();
 		B.Obj("UIManager").AddComponent<UIManager>();
 		return game;

@@ -291,11 +291,13 @@ public class UIScrollList : MonoBehaviour
 		set { scrollPosition = Mathf.Clamp01(value); }
 	}
 
-	// Copies the prefab into the list (as a child of the list) and returns its list object.
+	// Copies the prefab into the list (as a child of the list, a unit below the one before) and
+	// returns its list object.
 	public IUIListObject CreateItem(GameObject prefab, string text)
 	{
 		GameObject copy = (GameObject)UnityEngine.Object.Instantiate(prefab);
 		copy.transform.parent = transform;
+		copy.transform.localPosition = new Vector3(0, -items.Count, 0);
 		IUIListObject item = null;
 		foreach (MonoBehaviour behaviour in copy.GetComponents<MonoBehaviour>())
 		{

@@ -162,7 +162,7 @@ public class BeamTests
 	public void BeamTutorialPromptsAndPausesInOrder()
 	{
 		Play.Start();
-		Play.Do("wait 0.3", "tap Beam Balance", "wait 1", "tap Andrew", "tap Play Event", "wait 1");
+		Play.Do("wait 0.3", "tap Play", "wait 1", "tap Beam Balance", "wait 1", "tap Andrew", "tap Play Event", "wait 1");
 		Assert.StartsWith("Keep tapping the run", Play.Text("Instruction Text"));
 		Play.Do(Play.RunUp);
 		Assert.Equal(0, Time.timeScale);

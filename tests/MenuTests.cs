@@ -31,7 +31,8 @@ public class MenuTests
 	public void ButtonsMoveTheCameraBetweenScreensAndAGamesStoreButtonOpensTheStore()
 	{
 		StartMenu();
-		Play.Do("tap Play", "wait 0.5");
+		Play.Do("tap Play", "wait 0.5", "tap Store");
+		Assert.True(Play.Said("(Store is not on screen)"));
 		Assert.Equal("Event Selection Screen", Screen());
 		Play.Do("tap Event Back", "wait 0.5", "tap Store", "wait 0.5");
 		Assert.Equal("Store Screen", Screen());

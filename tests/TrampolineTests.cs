@@ -174,7 +174,7 @@ public class TrampolineTests
 		Play.Do("wait 0.3");
 		Unibiller.CompletePurchaseForTest(Constants.kPurchaseKeys["trampolineEndlessPlay"]);
 		Game.trampolineTutorialPlayed = 1;
-		Play.Do("tap Trampoline Endless", "wait 1", "tap Andrew", "tap Play Event", "wait 1");
+		Play.Do("tap Play", "wait 1", "tap Trampoline Endless", "wait 1", "tap Andrew", "tap Play Event", "wait 1");
 		Assert.Null(Play.Find("Life 1"));
 		Assert.Equal("Best", Play.Text("Score Label"));
 		Bounce();
@@ -204,7 +204,7 @@ public class TrampolineTests
 	public void TutorialPromptsAndPausesInOrderToTheLandPrompt()
 	{
 		Play.Start();
-		Play.Do("wait 0.3", "tap Trampoline", "wait 1", "tap Andrew", "tap Play Event", "wait 1");
+		Play.Do("wait 0.3", "tap Play", "wait 1", "tap Trampoline", "wait 1", "tap Andrew", "tap Play Event", "wait 1");
 		Assert.Equal("Jump : 0/3", Play.Text("Jump Count"));
 		string[] tops = { "When in the air swipe", "Tilt device", "Watch out for Jump" };
 		for (int jump = 0; jump < 3; jump++)

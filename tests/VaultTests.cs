@@ -105,13 +105,16 @@ public class VaultTests
 		Assert.Equal("Kid's Mode", EtceteraAndroid.OpenAlert.Title);
 	}
 
-	/// <summary>Job 9: locked stunts lie disabled under the lock, whose alert leads to the
-	/// store; with the moves bought the flips perform.</summary>
+	/// <summary>Job 9: locked stunts, shown in the air, lie disabled under the lock, whose alert
+	/// leads to the store; with the moves bought the flips perform.</summary>
 	[Fact]
 	public void LockedStuntsLeadToTheStoreAndOwnedFlipsPerform()
 	{
 		StartVault();
-		Play.Do("tap Tuck Flip");
+		Play.Do("tap Stunts Lock");
+		Assert.True(Play.Said("(Stunts Lock is not on screen)"));
+		Play.Do(Play.RunUp);
+		Play.Do("tap Hand Jump Button", "wait 1.6", "tap Tuck Flip");
 		Assert.True(Play.Said("(Tuck Flip did not take the tap)"));
 		Play.Do("tap Stunts Lock", "alert Buy", "wait 1");
 		Assert.Equal("Store Screen", Screen());

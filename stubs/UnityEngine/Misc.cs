@@ -127,6 +127,8 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5f;
+		/// <summary>The layers it shows, a bit each (all by default).</summary>
+		public int cullingMask = -1;
 		public float aspect = (float)Engine.ScreenWidth / Engine.ScreenHeight;
 		public bool orthographic = true;
 
