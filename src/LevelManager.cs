@@ -577,10 +577,6 @@ public class LevelManager : SGFBehaviour
 			else
 			{
 				//Perfect Landing IAP
-				if(Game.gameType == Game.GameType.SpringBoard && Game.kidsMode == 0 && !isFootFault)
-				{
-					InGameScriptRefrences.gameUIController.ShowPerfectLandingIApPopup();
-				}
 				if(Game.gameType == Game.GameType.BeamBalance && Game.beamBalancePerfectLanding == 0 && !isFootFault)
 				{
 					InGameScriptRefrences.gameUIController.ShowPerfectLandingIApPopup();

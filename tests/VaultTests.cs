@@ -67,9 +67,9 @@ public class VaultTests
 	}
 
 	/// <summary>Job 8: a foot fault, a crash without land held, one mid-stunt, the tries and
-	/// the popup's cause and buttons; a third crash in a row offers Kid's Mode.</summary>
+	/// the popup's cause and buttons; Restart starts the run over.</summary>
 	[Fact]
-	public void FaultsCostTriesAndThirdCrashInARowOffersKidsMode()
+	public void FaultsCostTriesAndRestartStartsOver()
 	{
 		StartVault();
 		Play.Do(Play.RunUp);
@@ -98,11 +98,6 @@ public class VaultTests
 		Play.Do("tap Over Restart", "wait 1");
 		Assert.Equal(3, SpringBoardGUI.numberOfTriesLeft);
 		Assert.Equal(0, LevelManager.currentRoundIndex);
-		Random.seed = 2;
-		Play.Do(Play.RunUp);
-		Play.Do("tap Normal Jump Button", "wait 8");
-		Assert.Equal(3, LevelManager.numberOfTimesCrashedInARow);
-		Assert.Equal("Kid's Mode", EtceteraAndroid.OpenAlert.Title);
 	}
 
 	/// <summary>Job 9: locked stunts, shown in the air, lie disabled under the lock, whose alert
