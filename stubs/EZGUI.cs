@@ -191,11 +191,6 @@ public class UIButton : TappableControl
 
 	CONTROL_STATE state = CONTROL_STATE.NORMAL;
 
-	public CONTROL_STATE controlState
-	{
-		get { return state; }
-	}
-
 	void Awake()
 	{
 		animations = CopyAnims(animations);
@@ -228,11 +223,6 @@ public class UIStateToggleBtn : TappableControl
 	const int StateCount = 2;
 
 	int stateNum;
-
-	public int StateNum
-	{
-		get { return stateNum; }
-	}
 
 	public void SetState(int s)
 	{
@@ -372,11 +362,6 @@ public class PackedSprite : MonoBehaviour
 	public void PlayAnim(int index, int frame)
 	{
 		Play(index, frame, false);
-	}
-
-	public void PlayAnim(string name, int frame)
-	{
-		Play(IndexOf(name), frame, false);
 	}
 
 	public void PlayAnimInReverse(string name)

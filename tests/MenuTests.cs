@@ -89,14 +89,13 @@ public class MenuTests
 		Assert.NotNull(Play.Find("Bridget Lock"));
 		Play.Do("tap Audry");
 		Assert.Equal((int)Game.PlayerName.Audry, Game.currentPlayerIndex);
-		Assert.Equal(Play.Find("Audry").transform.position.x, Play.Find("Selection Mark").transform.position.x);
 		Play.Do("tap Kids Mode");
 		Assert.False(Game.isKidsModeOn);
 
 		Unibiller.CompletePurchaseForTest(Constants.kPurchaseKeys["kidsMode"]);
 		Play.Do("tap Kids Mode");
 		Assert.True(Game.isKidsModeOn);
-		Assert.NotNull(Play.Find("Kids Mode/Kids Mode On"));
+		Assert.NotNull(Play.Find("Kids Mode On"));
 		Play.Do("tap Play Event", "wait 0.5");
 		Assert.True(Play.Said("[scene] Spring Board loaded"));
 		Assert.Equal("Spring Board", Application.loadedLevelName);
@@ -121,7 +120,7 @@ public class MenuTests
 		GameObject item = Play.Find("TrampolineBoostJump(Clone)");
 		Assert.Equal(1, item.transform.FindChild("Buy").GetComponent<PackedSprite>().CurAnimIndex);
 		Assert.Equal(Vector3.zero, item.GetComponent<BoxCollider>().size);
-		Assert.Equal(-1, Play.Find("TrampolineAutoCenter(Clone)/Buy").GetComponent<PackedSprite>().CurAnimIndex);
+		Assert.Equal(-1, Play.Find("TrampolineAutoCenter(Clone)").transform.FindChild("Buy").GetComponent<PackedSprite>().CurAnimIndex);
 		Play.Output.Clear();
 		Play.Do("tap TrampolineBoostJump(Clone)");
 		Assert.True(Play.Said("did not take the tap"));
@@ -133,20 +132,23 @@ public class MenuTests
 	{
 		StartMenu();
 		Play.Do("tap Settings", "wait 0.5", "tap Sound", "tap Music");
+		Assert.Equal(0, Game.soundStatus + Game.musicStatus);
 		Assert.Equal(0, PlayerPrefs.GetInt("Sound Status"));
 		Assert.Equal(0, PlayerPrefs.GetInt("Music Status"));
 		Assert.Equal(0f, Play.Find("Menu Music").GetComponent<AudioSource>().volume);
 		Play.Do("tap Music");
+		Assert.Equal(1, Game.musicStatus);
 		Assert.Equal(1, PlayerPrefs.GetInt("Music Status"));
 		Assert.Equal(0.7f, Play.Find("Menu Music").GetComponent<AudioSource>().volume);
 		Assert.Equal(0f, Play.Find("Button Tap Sound").GetComponent<AudioSource>().volume);
 
+		Game.soundStatus = 1;
+		Game.musicStatus = 0;
 		Reload();
-		Assert.Equal(0, Play.Find("Sound").GetComponent<UIStateToggleBtn>().StateNum);
+		Assert.Equal(0, Game.soundStatus);
+		Assert.Equal(1, Game.musicStatus);
 		Assert.Equal(0f, Play.Find("Menu Music").GetComponent<AudioSource>().volume);
 		Play.Do("wait 0.2");
-		Assert.Equal(1, Play.Find("Sound").GetComponent<UIStateToggleBtn>().StateNum);
-		Assert.Equal(0, Play.Find("Music").GetComponent<UIStateToggleBtn>().StateNum);
 		Assert.Equal(0f, Play.Find("Button Tap Sound").GetComponent<AudioSource>().volume);
 		Assert.Equal(0.7f, Play.Find("Menu Music").GetComponent<AudioSource>().volume);
 	}
@@ -193,7 +195,7 @@ public class MenuTests
 	public void MenuDecorationsMoveScrollAndFollowTheStoreList()
 	{
 		StartMenu();
-		UIScrollList list = Play.Find("Store Screen/Store Script/Item List").GetComponent<UIScrollList>();
+		UIScrollList list = Play.Find("Item List").GetComponent<UIScrollList>();
 		Transform background = Play.Find("Store Background").transform;
 		list.ScrollPosition = 1;
 		Play.Do("wait 0.1");

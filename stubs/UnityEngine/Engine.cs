@@ -30,7 +30,7 @@ namespace UnityEngine
 		static int suspended;
 		static List<GameObject> fresh;
 		static float fixedTime;
-		internal static int frame;
+		static int frame;
 
 		public static void Say(string line)
 		{
@@ -224,11 +224,6 @@ namespace UnityEngine
 			}
 		}
 
-		internal static MethodInfo Method(Type type, string name, int parameters)
-		{
-			return Methods(type, name).FirstOrDefault(m => m.GetParameters().Length == parameters);
-		}
-
 		static MethodInfo[] Methods(Type type, string name)
 		{
 			string key = type.FullName + ":" + name;
@@ -291,12 +286,7 @@ namespace UnityEngine
 
 		internal static void CancelInvoke(MonoBehaviour owner, string method)
 		{
-			invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return invokes.Any(i => i.owner == owner && i.method == method);
+			invokes.RemoveAll(i => i.owner == owner && i.method == method);
 		}
 
 		static void RunInvokes()
@@ -337,15 +327,12 @@ namespace UnityEngine
 			return r.handle;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, string method)
+		internal static void StopCoroutines(MonoBehaviour owner)
 		{
 			foreach (Routine r in routines.Where(x => x.owner == owner).ToList())
 			{
-				if (method == null || r.stack.Last().GetType().Name.Contains("<" + method + ">"))
-				{
-					routines.Remove(r);
-					r.handle.done = true;
-				}
+				routines.Remove(r);
+				r.handle.done = true;
 			}
 		}
 

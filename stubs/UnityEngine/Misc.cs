@@ -8,9 +8,9 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public enum KeyCode { None, Escape, Space, Return, Menu }
+	public enum RuntimePlatform { Android }
+	public enum TouchPhase { Began, Moved, Ended, Canceled }
+	public enum KeyCode { Escape }
 
 	public static class Time
 	{
@@ -18,15 +18,12 @@ namespace UnityEngine
 		public static float time { get; internal set; }
 		public static float deltaTime { get; internal set; }
 		public static float timeScale = 1f;
-		public static float fixedDeltaTime { get { return Engine.FixedStep; } }
-		public static int frameCount { get { return Engine.frame; } }
 	}
 
 	public static class Debug
 	{
 		public static bool isDebugBuild { get { return true; } }
 		public static void Log(object message) { Engine.Say(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Engine.Say("Warning: " + message); }
 		public static void LogError(object message) { Engine.Say("Error: " + message); }
 		public static void LogException(Exception exception) { Engine.Say("Exception: " + exception); }
 	}
@@ -52,21 +49,15 @@ namespace UnityEngine
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { object v; return values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
 		public static void SetInt(string key, int value) { values[key] = value; }
-		public static float GetFloat(string key, float defaultValue = 0f) { object v; return values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
-		public static void SetFloat(string key, float value) { values[key] = value; }
 		public static string GetString(string key, string defaultValue = "") { object v; return values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 		public static void SetString(string key, string value) { values[key] = value; }
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteKey(string key) { values.Remove(key); }
 		public static void DeleteAll() { values.Clear(); }
-		public static void Save() { }
 	}
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
-		public Vector2 deltaPosition;
 		public TouchPhase phase;
 	}
 
@@ -77,8 +68,6 @@ namespace UnityEngine
 		internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 
 		public static Touch[] touches { get { return touchList.ToArray(); } }
-		public static int touchCount { get { return touchList.Count; } }
-		public static Touch GetTouch(int index) { return touchList[index]; }
 		public static Vector3 mousePosition { get; internal set; }
 		public static Vector3 acceleration { get; internal set; }
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
@@ -116,7 +105,6 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public bool loop;
 		public bool isPlaying { get; private set; }
 
 		public void Play() { isPlaying = true; }
@@ -130,7 +118,6 @@ namespace UnityEngine
 		/// <summary>The layers it shows, a bit each (all by default).</summary>
 		public int cullingMask = -1;
 		public float aspect = (float)Engine.ScreenWidth / Engine.ScreenHeight;
-		public bool orthographic = true;
 
 		/// <summary>The enabled camera tagged MainCamera.</summary>
 		public static Camera main
@@ -162,7 +149,7 @@ namespace UnityEngine
 
 		public Ray ScreenPointToRay(Vector3 screen)
 		{
-			return new Ray(ScreenToWorldPoint(new Vector3(screen.x, screen.y, 0)), Vector3.forward);
+			return new Ray { origin = ScreenToWorldPoint(new Vector3(screen.x, screen.y, 0)) };
 		}
 	}
 
@@ -179,8 +166,6 @@ namespace UnityEngine
 		public string text { get; private set; }
 		public string error { get; private set; }
 		public bool isDone { get { return true; } }
-
-		public WWW(string url) : this(url, new WWWForm()) { }
 
 		public WWW(string url, WWWForm form)
 		{

@@ -8,27 +8,17 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { Impulse, VelocityChange }
 
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
 		public bool isKinematic;
-		public bool useGravity = true;
 		public float mass = 1f;
-		internal Vector3 force;
-
-		public void AddForce(Vector3 f) { AddForce(f, ForceMode.Force); }
 
 		public void AddForce(Vector3 f, ForceMode mode)
 		{
-			switch (mode)
-			{
-				case ForceMode.Force: force += f / mass; break;
-				case ForceMode.Acceleration: force += f; break;
-				case ForceMode.Impulse: velocity += f / mass; break;
-				case ForceMode.VelocityChange: velocity += f; break;
-			}
+			velocity += mode == ForceMode.Impulse ? f / mass : f;
 		}
 	}
 
@@ -46,7 +36,6 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center;
 		public Vector3 size = Vector3.one;
 
 		internal bool Live { get { return enabled && !destroyed && gameObject.activeInHierarchy; } }
@@ -55,21 +44,17 @@ namespace UnityEngine
 		internal void Bounds(Vector3 at, out Vector3 min, out Vector3 max)
 		{
 			Vector3 scale = transform.lossyScale;
-			Vector3 c = at + Vector3.Scale(center, scale);
 			Vector3 half = Vector3.Scale(size, scale) * 0.5f;
 			half = new Vector3(Math.Abs(half.x), Math.Abs(half.y), Math.Abs(half.z));
-			min = c - half;
-			max = c + half;
+			min = at - half;
+			max = at + half;
 		}
 	}
 
 	public class Collision
 	{
 		public Collider collider;
-		public Vector3 relativeVelocity;
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.GetComponent<Rigidbody>(); } }
 	}
 
 	public static class Physics
@@ -109,11 +94,9 @@ namespace UnityEngine
 				bool solid = own != null && own.Live && !own.isTrigger;
 				if (!body.isKinematic)
 				{
-					if (body.useGravity) { body.velocity += gravity * dt; }
+					body.velocity += gravity * dt;
 					ConstantForce push = body.GetComponent<ConstantForce>();
 					if (push != null && push.enabled) { body.velocity += push.force / body.mass * dt; }
-					body.velocity += body.force * dt;
-					body.force = Vector3.zero;
 					Vector3 pos = body.transform.position;
 					Vector3 target = pos + body.velocity * dt;
 					if (solid)
@@ -189,8 +172,8 @@ namespace UnityEngine
 				bool touching = solid && !body.isKinematic && Overlap(min, max, omin, omax, Touching);
 				if (touching && contacts.Add(pair))
 				{
-					body.gameObject.SendMessage("OnCollisionEnter", new Collision { collider = other, relativeVelocity = body.velocity }, SendMessageOptions.DontRequireReceiver);
-					other.gameObject.SendMessage("OnCollisionEnter", new Collision { collider = own, relativeVelocity = body.velocity }, SendMessageOptions.DontRequireReceiver);
+					body.gameObject.SendMessage("OnCollisionEnter", new Collision { collider = other }, SendMessageOptions.DontRequireReceiver);
+					other.gameObject.SendMessage("OnCollisionEnter", new Collision { collider = own }, SendMessageOptions.DontRequireReceiver);
 				}
 				else if (!touching) { contacts.Remove(pair); }
 			}
@@ -199,11 +182,9 @@ namespace UnityEngine
 			contacts.RemoveWhere(p => !p.Item1 || !p.Item2 || !((BoxCollider)p.Item2).Live);
 		}
 
-		public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, float.PositiveInfinity); }
-
 		/// <summary>Hits the nearest live box whose x-y extent holds the ray's point (rays here run along
 		/// z, from an orthographic camera).</summary>
-		public static bool Raycast(Ray ray, out RaycastHit hit, float distance)
+		public static bool Raycast(Ray ray, out RaycastHit hit)
 		{
 			hit = new RaycastHit();
 			float best = float.PositiveInfinity;
@@ -214,10 +195,10 @@ namespace UnityEngine
 				Vector3 p = ray.origin;
 				if (p.x < min.x || p.x > max.x || p.y < min.y || p.y > max.y) { continue; }
 				float d = Math.Abs(box.transform.position.z - p.z);
-				if (d < best && d <= distance)
+				if (d < best)
 				{
 					best = d;
-					hit = new RaycastHit { collider = box, distance = d, point = new Vector3(p.x, p.y, box.transform.position.z) };
+					hit = new RaycastHit { collider = box };
 				}
 			}
 			return hit.collider != null;
