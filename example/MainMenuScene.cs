@@ -20,10 +20,10 @@ public static class MainMenuScene
 		movement.faderPanel = B.Panel("Fader", camera, 0, 0, true);
 
 		GameObject main = B.Obj("Main Screen");
-		UIController controller = main.AddComponent<UIController>();
-		B.Button("Play", main, 0, -1, controller, "PlayButtonClicked");
-		B.Button("Store", main, -3, -3, controller, "StoreButtonClicked");
-		B.Button("Settings", main, 3, -3, controller, "SettingsButtonClicked");
+		main.AddComponent<UIController>();
+		B.Button("Play", main, 0, -1, movement, "GoToEventSelectScreen");
+		B.Button("Store", main, -3, -3, movement, "GoToStoreScreen");
+		B.Button("Settings", main, 3, -3, movement, "GoToSettingsScreen");
 		GameObject moreGames = B.Obj("More Games", main, 0, -4);
 		B.Box(moreGames);
 		moreGames.AddComponent<EasyButtonMoreGames>();

@@ -23,21 +23,8 @@ public class PlayerSelectionScreenScript : MonoBehaviour
 	public GameObject kidsModeOnMark;
 
 	/// <summary>
-	/// Set by Play so a second tap during the fade cannot queue another load.
-	/// </summary>
-	private bool isLoadingEvent;
-
-	/// <summary>
-	/// Polls every half second like the event screen, so athletes bought in the store lose their
-	/// locks shortly after returning.
-	/// </summary>
-	void Start(){
-		InvokeRepeating("RefreshGUI", 0.0f, 0.5f);
-	}
-
-	/// <summary>
 	/// The event screen shows the button for the vault only. Hiding it also turns kids mode off,
-	/// so the other events never start with it.
+	/// so the other events never start with it. It refreshes the screen each time it opens.
 	/// </summary>
 	public void ShowKidsModeButton(bool show){
 		kidsModeButton.SetActive(show);
@@ -115,10 +102,6 @@ public class PlayerSelectionScreenScript : MonoBehaviour
 	/// names are the ones GameUIController reads back into Game.gameType.
 	/// </summary>
 	public void PlayButtonClicked(){
-		if(isLoadingEvent){
-			return;
-		}
-		isLoadingEvent = true;
 		MainMenuScriptRefrences.mainMenuCameraMovement.FadeInFader();
 		Invoke("LoadEvent", MainMenuCameraMovement.fadeInTime);
 	}

@@ -1,9 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Sits on the "Main Screen" object of the main menu and answers its Play, Store and Settings
-/// buttons. It also loads the saved settings and, when a game asked for the shop, opens the menu on
-/// the store screen.
+/// Sits on the "Main Screen" object of the main menu. It loads the saved settings and, when a game
+/// asked for the shop, opens the menu on the store screen.
 /// </summary>
 public class UIController : MonoBehaviour
 {
@@ -43,17 +42,5 @@ public class UIController : MonoBehaviour
 	/// not part of this project, so there is nothing to load.
 	/// </summary>
 	public void LoadMainScreenBigTexture(){
-	}
-
-	public void PlayButtonClicked(){
-		MainMenuScriptRefrences.mainMenuCameraMovement.GoToEventSelectScreen();
-	}
-
-	public void StoreButtonClicked(){
-		MainMenuScriptRefrences.mainMenuCameraMovement.GoToStoreScreen();
-	}
-
-	public void SettingsButtonClicked(){
-		MainMenuScriptRefrences.mainMenuCameraMovement.GoToSettingsScreen();
 	}
 }
