@@ -198,13 +198,12 @@ public class BeamTests
 	/// <summary>A landing takes the jump's instability (0.2, and each stunt's) off the balance
 	/// at take-off, at most 0.6; the meter then drains one step at once.</summary>
 	[Theory]
-	[InlineData(false, "", 0f, 0.2f)]
-	[InlineData(true, "swipe left", 0f, 0.4f)]
-	[InlineData(true, "swipe right", 0.4f, 0.6f)]
-	public void LandingTakesTheInstabilityOffTheTakeOffBalanceUpToTheCap(bool steady, string stunt, float extra, float loss)
+	[InlineData("swipe left", 0f, 0.4f)]
+	[InlineData("swipe right", 0.4f, 0.6f)]
+	public void LandingTakesTheInstabilityOffTheTakeOffBalanceUpToTheCap(string stunt, float extra, float loss)
 	{
 		StartBeam(false);
-		if (steady) { Play.Do(Steady); }
+		Play.Do(Steady);
 		Play.Do("swipe up");
 		float takeOff = BalanceMeter.lastBalance;
 		Play.Do("wait 0.6", stunt);

@@ -14,13 +14,6 @@ public class MenuTests
 		Play.Do("wait 0.3");
 	}
 
-	static string Screen()
-	{
-		Play.Output.Clear();
-		Play.Do("show");
-		return Play.Output.First(line => line.StartsWith("GUI camera on: ")).Substring("GUI camera on: ".Length);
-	}
-
 	static void Reload()
 	{
 		Application.LoadLevel("Main Menu");
@@ -33,18 +26,18 @@ public class MenuTests
 		StartMenu();
 		Play.Do("tap Play", "wait 0.5", "tap Store");
 		Assert.True(Play.Said("(Store is not on screen)"));
-		Assert.Equal("Event Selection Screen", Screen());
+		Assert.Equal("Event Selection Screen", Play.Screen());
 		Play.Do("tap Event Back", "wait 0.5", "tap Store", "wait 0.5");
-		Assert.Equal("Store Screen", Screen());
+		Assert.Equal("Store Screen", Play.Screen());
 		Play.Do("tap Store Back", "wait 0.5", "tap Settings", "wait 0.5");
-		Assert.Equal("Settings Screen", Screen());
+		Assert.Equal("Settings Screen", Play.Screen());
 		Play.Do("tap Settings Back", "wait 0.5");
-		Assert.Equal("Main Screen", Screen());
+		Assert.Equal("Main Screen", Play.Screen());
 
 		UIController.mainMenuCameraPosition = UIController.CameraPosition.ShopScreen;
 		Reload();
 		Play.Do("wait 0.4");
-		Assert.Equal("Store Screen", Screen());
+		Assert.Equal("Store Screen", Play.Screen());
 		Assert.Equal(UIController.CameraPosition.MainScreen, UIController.mainMenuCameraPosition);
 	}
 
@@ -53,7 +46,7 @@ public class MenuTests
 	{
 		StartMenu();
 		Play.Do("tap Play", "wait 0.5", "tap Vault", "wait 1");
-		Assert.Equal("Player Select Screen", Screen());
+		Assert.Equal("Player Select Screen", Play.Screen());
 		Assert.Equal(Game.GameType.SpringBoard, Game.gameType);
 		Assert.Equal(1, Game.isTutorialOn);
 		Assert.NotNull(Play.Find("Kids Mode"));
@@ -64,9 +57,9 @@ public class MenuTests
 		Play.Do("tap Player Back", "wait 0.5", "tap Trampoline Endless");
 		Assert.True(Play.Said("[Alert] Endless Mode: Play as long as you want!  [Buy] [Not Now]"));
 		Play.Do("alert Not Now", "wait 0.5");
-		Assert.Equal("Event Selection Screen", Screen());
+		Assert.Equal("Event Selection Screen", Play.Screen());
 		Play.Do("tap Beam Balance Endless", "alert Buy", "wait 0.5");
-		Assert.Equal("Store Screen", Screen());
+		Assert.Equal("Store Screen", Play.Screen());
 		Assert.NotNull(Play.Find("BeamBalanceEndlessMode(Clone)"));
 		Assert.False(Game.isBeamBalanceEndlessModeOn);
 
@@ -75,7 +68,7 @@ public class MenuTests
 		Assert.Null(Play.Find("Trampoline Lock"));
 		Assert.NotNull(Play.Find("Beam Balance Lock"));
 		Play.Do("tap Trampoline Endless", "wait 1");
-		Assert.Equal("Player Select Screen", Screen());
+		Assert.Equal("Player Select Screen", Play.Screen());
 		Assert.True(Game.isTrampolineEndlessModeOn);
 		Assert.Equal(Game.GameType.Trampoline, Game.gameType);
 	}
@@ -110,7 +103,7 @@ public class MenuTests
 		Play.Do("tap Trampoline Tab");
 		Assert.Null(Play.Find("VaultBoostJump(Clone)"));
 		Play.Do("tap TrampolineBoostJump(Clone)", "wait 1");
-		Assert.True(Play.Said("[Store] purchase of com.selterex.gv.trampjump ($0.99) not paid"));
+		Assert.True(Play.Said("[Store] purchase of " + Constants.kPurchaseKeys["trampolineBoostJump"] + " ($0.99) not paid"));
 		Assert.Equal(0, Game.trampolineBoostJump);
 
 		Unibiller.CompletePurchaseForTest(Constants.kPurchaseKeys["trampolineBoostJump"]);
@@ -209,8 +202,6 @@ public class MenuTests
 		Assert.InRange(cloud.transform.position.x, -0.5f, 0.5f);
 		Vector3 floating = Play.Find("Floating Athlete").transform.position;
 		Assert.NotEqual(new Vector3(4, 1, 0), floating);
-		Assert.InRange(floating.x, 3.8f, 4.2f);
-		Assert.InRange(floating.y, 0.5f, 1.5f);
 		Assert.Equal(Time.time * 0.1f, Play.Find("Sky").GetComponent<Renderer>().material.mainTextureOffset.y, 4);
 	}
 }

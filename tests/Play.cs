@@ -55,6 +55,14 @@ public static class Play
 	public static readonly string[] RunUp = Enumerable.Repeat("tap Run Button", 5)
 		.Concat(Enumerable.Repeat(new[] { "wait 0.3", "tap Run Button" }, 4).SelectMany(pair => pair)).Concat(new[] { "wait 0.3" }).ToArray();
 
+	/// <summary>The screen the GUI camera is on, as show prints it.</summary>
+	public static string Screen()
+	{
+		Output.Clear();
+		Do("show");
+		return Output.First(line => line.StartsWith("GUI camera on: ")).Substring("GUI camera on: ".Length);
+	}
+
 	public static string Text(string name)
 	{
 		return Find(name).GetComponent<TextMesh>().text;

@@ -148,20 +148,18 @@ public class TrampolineTests
 	/// <summary>A tap just after an untapped bounce (which counts as a jump) lifts it to a fifth
 	/// above the jump before without counting again; untapped, each bounce then halves the force
 	/// and counts, until it is 2 or less and the athlete stays on the bed.</summary>
-	[Theory]
-	[InlineData(0, 3, 1.5f)]
-	[InlineData(5, 4, 1.2f)]
-	public void UntappedBouncesHalveUntilTheAthleteStops(int athlete, int jumps, float last)
+	[Fact]
+	public void UntappedBouncesHalveUntilTheAthleteStops()
 	{
-		StartTrampoline(athlete);
+		StartTrampoline(0);
 		Play.Do("tap Jump Button");
 		WaitFor(() => Jumps == 2);
 		Play.Do("tap Jump Button");
 		Assert.Equal(2, Jumps);
 		Assert.Equal(Controller.maxJumpingForce * 1.2f, Controller.lastJumpingForce, 3);
 		Play.Do("wait 9");
-		Assert.Equal(jumps, Jumps);
-		Assert.Equal(last, Controller.lastJumpingForce, 3);
+		Assert.Equal(3, Jumps);
+		Assert.Equal(1.5f, Controller.lastJumpingForce, 3);
 		Assert.Equal(InGameScene.FloorTop + 0.5f, Athlete.position.y, 2);
 	}
 

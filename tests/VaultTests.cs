@@ -23,13 +23,6 @@ public class VaultTests
 		Play.Do("wait 0.5");
 	}
 
-	static string Screen()
-	{
-		Play.Output.Clear();
-		Play.Do("show");
-		return Play.Output.First(line => line.StartsWith("GUI camera on: ")).Substring("GUI camera on: ".Length);
-	}
-
 	/// <summary>Jobs 7 and 19: a whole round, its points popup, score, medal and the finish
 	/// popup counting up; the hall's mat and the finish backdrop on the way.</summary>
 	[Fact]
@@ -112,7 +105,7 @@ public class VaultTests
 		Play.Do("tap Hand Jump Button", "wait 1.6", "tap Tuck Flip");
 		Assert.True(Play.Said("(Tuck Flip did not take the tap)"));
 		Play.Do("tap Stunts Lock", "alert Buy", "wait 1");
-		Assert.Equal("Store Screen", Screen());
+		Assert.Equal("Store Screen", Play.Screen());
 
 		StartVault("unlockAllMoves");
 		Assert.Null(Play.Find("Stunts Lock"));
@@ -142,11 +135,11 @@ public class VaultTests
 		Play.Do("tap Pause Button", "tap Pause Restart", "wait 1");
 		Assert.Equal(2.5f, Play.Find("Player").transform.position.x);
 		Play.Do("tap Pause Button", "tap Pause Main Menu", "wait 1");
-		Assert.Equal("Main Screen", Screen());
+		Assert.Equal("Main Screen", Play.Screen());
 
 		StartVault();
 		Play.Do("tap Pause Button", "tap Pause Store", "wait 1");
-		Assert.Equal("Store Screen", Screen());
+		Assert.Equal("Store Screen", Play.Screen());
 	}
 
 	/// <summary>Jobs 11 and 17: three rounds with an interstitial between them (sound muted
@@ -175,7 +168,7 @@ public class VaultTests
 		Assert.Equal(total, PlayerPrefsX.GetIntArray("Top Six Score Vault", 0, 12)[0]);
 		Assert.Null(Play.Find("Next Round"));
 		Play.Do("tap Podium", "wait 6");
-		Assert.Equal("Podium Screen", Screen());
+		Assert.Equal("Podium Screen", Play.Screen());
 		Assert.True(Play.Said("text Info Text: You got a total score of " + total));
 		int slot = Constants.kMinScoreForPositions.TakeWhile(min => total < min).Count();
 		Assert.Equal(total.ToString(), Play.Find("Podium Slot " + (slot + 1)).transform.FindChild("Score Text").GetComponent<TextMesh>().text);
