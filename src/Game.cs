@@ -305,14 +305,14 @@ public class Game : MonoBehaviour {
         PlayerPrefsX.SetIntArray("Players Best Score Beam", playersBestScoreBeamBalance);
         PlayerPrefsX.SetIntArray("Players Best Medal Beam", playersBestMedalsBeamBalance);
 
-        PlayerPrefsX.SetIntArray("Players Current Score", playersBestScoreVault);
-        PlayerPrefsX.SetIntArray("Players Current Medal", playersBestMedalsVault);
+        PlayerPrefsX.SetIntArray("Players Current Score", playersCurrentScoreVault);
+        PlayerPrefsX.SetIntArray("Players Current Medal", playersCurrentMedalsVault);
 
-        PlayerPrefsX.SetIntArray("Players Current Score Trampoline", playersBestScoreTrampoline);
-        PlayerPrefsX.SetIntArray("Players Current Medal Trampoline", playersBestMedalsTrampoline);
+        PlayerPrefsX.SetIntArray("Players Current Score Trampoline", playersCurrentScoreTrampoline);
+        PlayerPrefsX.SetIntArray("Players Current Medal Trampoline", playersCurrentMedalsTrampoline);
 
-        PlayerPrefsX.SetIntArray("Players Current Score Beam", playersBestScoreBeamBalance);
-        PlayerPrefsX.SetIntArray("Players Current Medal Beam", playersBestMedalsBeamBalance);
+        PlayerPrefsX.SetIntArray("Players Current Score Beam", playersCurrentScoreBeamBalance);
+        PlayerPrefsX.SetIntArray("Players Current Medal Beam", playersCurrentMedalsBeamBalance);
 
         PlayerPrefsX.SetIntArray("Top Six Score Vault", topSixScoreVault);
         PlayerPrefsX.SetIntArray("Top Six Score Trampoline", topSixScoreTrampoline);

@@ -21,6 +21,9 @@ public class ProgressTests
 		Game.highScore = 33000;
 		Game.trampolineEndLessMode = 1;
 		Game.isplayerUnlocked[4] = 1;
+		Game.playersCurrentScoreVault[2] = 9000;
+		Game.playersCurrentMedalsTrampoline[7] = 2;
+		Game.playersCurrentScoreBeamBalance[1] = 12000;
 		Game.SaveGameSettings();
 
 		Game.playersBestScoreVault = new int[Game.totalNumberOfPlayers];
@@ -34,6 +37,9 @@ public class ProgressTests
 		Assert.Equal(33000, Game.highScore);
 		Assert.Equal(1, Game.trampolineEndLessMode);
 		Assert.Equal(new[] { 1, 1, 0, 0, 1, 0 }, Game.isplayerUnlocked);
+		Assert.Equal(9000, Game.playersCurrentScoreVault[2]);
+		Assert.Equal(2, Game.playersCurrentMedalsTrampoline[7]);
+		Assert.Equal(12000, Game.playersCurrentScoreBeamBalance[1]);
 	}
 
 	[Fact]
