@@ -123,7 +123,7 @@ public class AudioSettings : MonoBehaviour
 			Game.soundStatus = 0;
 			Game.soundEffectVolume = 0;
 		} else {
-			// The flag stays set for the rest of the session, since nothing clears it.
+			// UnMuteSound clears the flag once it has kept sound off.
 			alreadyMutedSound = true;
 		}
 		
@@ -160,6 +160,7 @@ public class AudioSettings : MonoBehaviour
 			Game.soundStatus = 1;
 			Game.soundEffectVolume = 1;
 		}
+		alreadyMutedSound = false;
 		
 		SetSoundSettings();
 
@@ -175,6 +176,7 @@ public class AudioSettings : MonoBehaviour
 			Game.musicStatus = 1;
 			Game.musicVolume = musicVolume;
 		}
+		alreadyMutedMusic = false;
 		
 		for (int i = 0; i < musics.Length; i++)
 		{

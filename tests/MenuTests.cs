@@ -151,6 +151,11 @@ public class MenuTests
 	{
 		StartMenu();
 		Assert.True(Play.Said("PSDK is Ready"));
+		string[] toggleBoth = { "tap Settings", "wait 0.5", "tap Sound", "tap Music", "tap Settings Back", "wait 0.5" };
+		Play.Do(toggleBoth);
+		Play.Do("tap More Games", "ad close");
+		Assert.Equal(0, Game.soundStatus + Game.musicStatus);
+		Play.Do(toggleBoth);
 		Play.Do("tap More Games");
 		Assert.Equal("moreApps", PSDKMgr.OpenAd);
 		Assert.Equal(0, Game.soundStatus + Game.musicStatus);
