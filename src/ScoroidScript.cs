@@ -103,6 +103,12 @@ public class ScoroidScript : SGFBehaviour {
 			
 			print(message);
 			print(url);
+			
+			if(!neverShowPopUp)
+			{
+				EtceteraAndroid.showAlert (title, message, "Close");
+			}
+			Application.OpenURL(url);
 		}
 		
 	}

@@ -187,6 +187,11 @@ public class MenuTests
 		Play.Do("notify nopopup|Update#http://example.com/app", "send Scoroid GetNotification", "wait 0.1");
 		Assert.True(Play.Said("[open url] http://example.com/app"));
 		Assert.Null(EtceteraAndroid.OpenAlert);
+
+		StartMenu();
+		Play.Do("notify News|Get the update#http://example.com/app", "send Scoroid GetNotification", "wait 0.1");
+		Assert.EndsWith("Get the update", EtceteraAndroid.OpenAlert.Message);
+		Assert.True(Play.Said("[open url] http://example.com/app"));
 	}
 
 	[Fact]
