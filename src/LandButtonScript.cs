@@ -40,11 +40,11 @@ public class LandButtonScript : MonoBehaviour {
 	void OnMouseUp()
 	{
 		OnMouseUp(new Touch());
-		myUIButton.animations[0].loopCycles = 0;
 	}
 
 	public void OnMouseUp(Touch touch)
 	{
 		InGameScriptRefrences.gameUIController.LandButtonMouseUp();
+		myUIButton.animations[0].loopCycles = 0;
 	}
 }

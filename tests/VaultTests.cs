@@ -32,6 +32,8 @@ public class VaultTests
 		Play.Do(Play.RunUp);
 		Play.Do("tap Normal Jump Button", "wait 1.6", "swipe up", "wait 0.25", "show");
 		Assert.True(Play.Said("text Points: +1000"));
+		Play.Do("touch Landing Button began", "touch Landing Button ended");
+		Assert.Equal(0, InGameScriptRefrences.gameUIController.landButton.animations[0].loopCycles);
 		Play.Do("wait 0.35", "swipe down", "wait 0.6", "press Landing Button", "wait 2", "release Landing Button");
 
 		Assert.Equal(Game.GameState.Finish, Game.gameState);
