@@ -119,7 +119,11 @@ public static class MainMenuScene
 
 	static void BuildDecorations(GameObject main)
 	{
-		GameObject cloud = B.Obj("Cloud", main, -6, 3);
+		GameObject sky = B.Obj("Sky", main, 0, 0, 5);
+		sky.AddComponent<MeshRenderer>();
+		sky.AddComponent<MyMath>();
+
+		GameObject cloud = B.Obj("Cloud", sky, -6, 3);
 		cloud.AddComponent<MeshRenderer>();
 		MoveToScript move = cloud.AddComponent<MoveToScript>();
 		move.movementVector = new Vector3(12, 0, 0);
@@ -127,9 +131,5 @@ public static class MainMenuScene
 		move.easeType = iTween.EaseType.linear;
 
 		B.Obj("Floating Athlete", main, 4, 1).AddComponent<SmoothRandomPosition>();
-
-		GameObject sky = B.Obj("Sky", main, 0, 0, 5);
-		sky.AddComponent<MeshRenderer>();
-		sky.AddComponent<MyMath>();
 	}
 }

@@ -16,8 +16,8 @@ public class MoveToScript : MonoBehaviour
 	private Vector3 finalPos;
 	void Start () 
 	{
-		initialPos = transform.localPosition;
-		finalPos = transform.localPosition + movementVector;
+		initialPos = transform.position;
+		finalPos = transform.position + movementVector;
 		
 		// The 0.05 s gap lets each tween end before the next jump back to the start.
 		InvokeRepeating ("Move", 0.0f, movementDuration + 0.05f);
@@ -26,7 +26,6 @@ public class MoveToScript : MonoBehaviour
 	
 	void Move()
 	{
-		// Note that the start spot was stored as a local position but is set here in world space.
 		transform.position = initialPos;
 		
 		Hashtable moveTo = new Hashtable();

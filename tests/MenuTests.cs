@@ -210,6 +210,7 @@ public class MenuTests
 		GameObject cloud = Play.Find("Cloud");
 		Assert.False(cloud.GetComponent<Renderer>().enabled);
 		Assert.InRange(cloud.transform.position.x, -0.5f, 0.5f);
+		Assert.Equal(5f, cloud.transform.position.z);
 		Vector3 floating = Play.Find("Floating Athlete").transform.position;
 		Assert.NotEqual(new Vector3(4, 1, 0), floating);
 		Assert.Equal(Time.time * 0.1f, Play.Find("Sky").GetComponent<Renderer>().material.mainTextureOffset.y, 4);
