@@ -320,6 +320,7 @@ public class TrampolineGameController : MonoBehaviour
 					
 					InGameScriptRefrences.levelManager.GameIsOver();
 				}
+				return;
 			}
 		}
 		
