@@ -69,11 +69,11 @@ public class LevelManager : SGFBehaviour
 		switch (Game.gameType)
 		{
 			
-			case global::Game.GameType.SpringBoard:
-			case global::Game.GameType.BeamBalance:
+			case Game.GameType.SpringBoard:
+			case Game.GameType.BeamBalance:
 			    pos = new Vector3(2.5f ,-2.85f , 0f);
 				break;		
-			case global::Game.GameType.Trampoline:
+			case Game.GameType.Trampoline:
 				pos = new Vector3(0f, -2f, 0);
 				break;
 		}
@@ -87,23 +87,23 @@ public class LevelManager : SGFBehaviour
 	{
 		// Reset leaves the state at Start, so it must run before the state is set to Playing.
 		Reset();
-        Game.gameState = global::Game.GameState.Playing;
+        Game.gameState = Game.GameState.Playing;
 		
 		// Medal thresholds per event. A round must score strictly above a threshold to earn that
 		// medal.
 		switch (Game.gameType)
 		{
-			case global::Game.GameType.SpringBoard:
+			case Game.GameType.SpringBoard:
 				Constants.bronzeScore = 8000;
 				Constants.silverScore = 15000;
 				Constants.goldScore = 22000;
 				break;
-			case global::Game.GameType.Trampoline:
+			case Game.GameType.Trampoline:
 				Constants.bronzeScore = 15000;
 				Constants.silverScore = 30000;
 				Constants.goldScore = 45000;
 				break;
-			case global::Game.GameType.BeamBalance:
+			case Game.GameType.BeamBalance:
 				Constants.bronzeScore = 10000;
 				Constants.silverScore = 18000;
 				Constants.goldScore = 30000;
@@ -131,7 +131,7 @@ public class LevelManager : SGFBehaviour
 		stuntScore=0;	
 		hasLandedSuccessfully=false;
 		isTimeUp=false;
-		Game.gameState = global::Game.GameState.Start;
+		Game.gameState = Game.GameState.Start;
 	}
 
 	/// <summary>
@@ -146,10 +146,10 @@ public class LevelManager : SGFBehaviour
 		jumpingScore = maxHeightReached*600;			
 		switch (Game.gameType)
 		{
-			case global::Game.GameType.SpringBoard:
+			case Game.GameType.SpringBoard:
 				landingScore = landingDistance*900f;										
 				break;
-			case global::Game.GameType.Trampoline:
+			case Game.GameType.Trampoline:
 				// The divisor never drops below 1.2, or below 1 once perfect landing is owned.
 				// Example: distance 2 with landPressedHeight 0.5 gives 2*800/1.2 = 1333 points, or
 				// 1600 when owned.
@@ -158,7 +158,7 @@ public class LevelManager : SGFBehaviour
 				else
 					landingScore = landingDistance*200f*4f/Mathf.Max(1f, landPressedHeight);
 				break;
-			case global::Game.GameType.BeamBalance:
+			case Game.GameType.BeamBalance:
 				// Same rule with a factor of 1000: distance 2 at height 0.5 gives 1667 points, or
 				// 2000 when owned.
 				if(Game.beamBalancePerfectLanding == 0)
@@ -180,7 +180,7 @@ public class LevelManager : SGFBehaviour
 		totalScore+=currentRoundTotalScore;
 		
 		// A game-over round keeps a zero total and so gets no medal.
-		if(Game.gameState == global::Game.GameState.GameOver) currentRoundTotalScore=0;
+		if(Game.gameState == Game.GameState.GameOver) currentRoundTotalScore=0;
 		
 		if(currentRoundTotalScore <= Constants.bronzeScore)
 		{
@@ -206,7 +206,7 @@ public class LevelManager : SGFBehaviour
 		
 		switch (Game.gameType)
 		{
-			case global::Game.GameType.SpringBoard:
+			case Game.GameType.SpringBoard:
 				// Medals are stored three per player, at currentPlayerIndex*3 plus the round. The
 				// best entry changes only when the run total strictly beats it. The current entry
 				// is always overwritten.
@@ -223,7 +223,7 @@ public class LevelManager : SGFBehaviour
 				Game.playersCurrentMedalsVault[Game.currentPlayerIndex * 3 + 1] = (int) medalsAwarded[1];
 				Game.playersCurrentMedalsVault[Game.currentPlayerIndex * 3 + 2] = (int) medalsAwarded[2];
 				break;
-			case global::Game.GameType.Trampoline:
+			case Game.GameType.Trampoline:
 				if(totalScore > Game.playersBestScoreTrampoline[Game.currentPlayerIndex])
 			{
 				Game.playersBestScoreTrampoline[Game.currentPlayerIndex] = (int) totalScore;
@@ -237,7 +237,7 @@ public class LevelManager : SGFBehaviour
 				Game.playersCurrentMedalsTrampoline[Game.currentPlayerIndex * 3 + 1] = (int) medalsAwarded[1];
 				Game.playersCurrentMedalsTrampoline[Game.currentPlayerIndex * 3 + 2] = (int) medalsAwarded[2];
 				break;
-			case global::Game.GameType.BeamBalance:
+			case Game.GameType.BeamBalance:
 				if(totalScore > Game.playersBestScoreBeamBalance[Game.currentPlayerIndex])
 				{
 					Game.playersBestScoreBeamBalance[Game.currentPlayerIndex] = (int) totalScore;
@@ -305,15 +305,15 @@ public class LevelManager : SGFBehaviour
 		
 		switch (Game.gameType)
 		{
-			case global::Game.GameType.SpringBoard:
+			case Game.GameType.SpringBoard:
 				topSixScore = Game.topSixScoreVault;
 				topSixMedals = Game.topSixMedalsVault;
 				break;
-			case global::Game.GameType.Trampoline:
+			case Game.GameType.Trampoline:
 				topSixScore = Game.topSixScoreTrampoline;
 				topSixMedals = Game.topSixMedalsTrampoline;
 				break;
-			case global::Game.GameType.BeamBalance:
+			case Game.GameType.BeamBalance:
 				topSixScore = Game.topSixScoreBeamBalance;
 				topSixMedals = Game.topSixMedalsBeamBalance;
 				break;
@@ -367,15 +367,15 @@ public class LevelManager : SGFBehaviour
 		// assignments store the same arrays.
 		switch (Game.gameType)
 		{
-			case global::Game.GameType.SpringBoard:
+			case Game.GameType.SpringBoard:
 				Game.topSixScoreVault = topSixScore;
 				Game.topSixMedalsVault = topSixMedals;
 				break;
-			case global::Game.GameType.Trampoline:
+			case Game.GameType.Trampoline:
 				Game.topSixScoreTrampoline = topSixScore;
 				Game.topSixMedalsTrampoline = topSixMedals;
 				break;
-			case global::Game.GameType.BeamBalance:
+			case Game.GameType.BeamBalance:
 				Game.topSixScoreBeamBalance = topSixScore;
 				Game.topSixMedalsBeamBalance = topSixMedals;
 				break;
@@ -412,7 +412,7 @@ public class LevelManager : SGFBehaviour
 	public void GameIsFinished ()
 	{
 		InGameScriptRefrences.gameUIController.landButton.animations[0].loopCycles = 0;
-		Game.gameState = global::Game.GameState.Finish;
+		Game.gameState = Game.GameState.Finish;
 				
 		// Endless modes skip scoring, medals and saving entirely.
 		if(Game.isBeamBalanceEndlessModeOn)
@@ -430,7 +430,7 @@ public class LevelManager : SGFBehaviour
 			return;
 		}
 		
-		if((int)Game.gameType == 0) numberOfTimesCrashedInARow = 0;
+		if(Game.gameType == Game.GameType.SpringBoard) numberOfTimesCrashedInARow = 0;
 
 		InGameScriptRefrences.gameUIController.SendBackStuntButtons();
 		// CalculateScore must run before saving and before the sound choice, because both read its
@@ -465,13 +465,13 @@ public class LevelManager : SGFBehaviour
 		{
 			switch (Game.gameType)
 			{
-				case global::Game.GameType.BeamBalance:
+				case Game.GameType.BeamBalance:
 					Game.beamBalanceTutorialPlayed=1;
 					break;
-				case global::Game.GameType.SpringBoard:
+				case Game.GameType.SpringBoard:
 					Game.springBoardTutorialPlayed=1;
 					break;
-				case global::Game.GameType.Trampoline:
+				case Game.GameType.Trampoline:
 					Game.trampolineTutorialPlayed=1;
 					break;
 			}
@@ -500,7 +500,7 @@ public class LevelManager : SGFBehaviour
 	{
 		InGameScriptRefrences.gameUIController.landButton.animations[0].loopCycles = 0;
 		
-		if((int)Game.gameType==0 && !isFootFault)
+		if(Game.gameType==Game.GameType.SpringBoard && !isFootFault)
 			numberOfTimesCrashedInARow ++;
 		
 		if(Game.gameType==Game.GameType.Trampoline )
@@ -509,7 +509,7 @@ public class LevelManager : SGFBehaviour
 		if(Game.gameType==Game.GameType.BeamBalance && !isFootFault)
 			numberOfTimesCrashedInARow ++;
 		
-		Game.gameState = global::Game.GameState.GameOver;
+		Game.gameState = Game.GameState.GameOver;
 		InGameScriptRefrences.gameUIController.SendBackStuntButtons();
 		InGameScriptRefrences.soundFxManager.PlayLevelFailSound();
 		
@@ -530,14 +530,14 @@ public class LevelManager : SGFBehaviour
 	}
 	
 	/// <summary>
-	/// Uses up one try in the beam event and in game type 0.
+	/// Uses up one try in the beam event and in the spring board event.
 	/// </summary>
 	void ShowOverPopup()
 	{
 		if(Game.gameType==Game.GameType.BeamBalance)
 			BeamBalanceGUI.numberOfTriesLeft --;
 		
-		if((int)Game.gameType == 0)
+		if(Game.gameType == Game.GameType.SpringBoard)
 		{
 			InGameScriptRefrences.gameUIController.ShowGameOverPopup();
 			SpringBoardGUI.numberOfTriesLeft -- ;		

@@ -116,17 +116,17 @@ public class PodiumScript : SGFBehaviour
 			{
 				switch (Game.gameType)
 				{
-					case global::Game.GameType.SpringBoard:
+					case Game.GameType.SpringBoard:
 						scores[i] = Game.playersBestScoreVault[i];
 						topSixScore[i] = Game.topSixScoreVault[i]; 
 						topSixScore[6+i] = Game.topSixScoreVault[6+i];
 						break;
-					case global::Game.GameType.Trampoline:
+					case Game.GameType.Trampoline:
 						scores[i] = Game.playersBestScoreTrampoline[i];
 						topSixScore[i] = Game.topSixScoreTrampoline[i]; 
 						topSixScore[6+i] = Game.topSixScoreTrampoline[6+i];
 						break;
-					case global::Game.GameType.BeamBalance:
+					case Game.GameType.BeamBalance:
 						scores[i] = Game.playersBestScoreBeamBalance[i];
 						topSixScore[i] = Game.topSixScoreBeamBalance[i]; 
 						topSixScore[6+i] = Game.topSixScoreBeamBalance[6+i];
@@ -137,13 +137,13 @@ public class PodiumScript : SGFBehaviour
 			{
 				switch (Game.gameType)
 				{
-					case global::Game.GameType.SpringBoard:
+					case Game.GameType.SpringBoard:
 						scores[i] = Game.playersCurrentScoreVault[i];
 						break;
-					case global::Game.GameType.Trampoline:
+					case Game.GameType.Trampoline:
 						scores[i] = Game.playersCurrentScoreTrampoline[i];
 						break;
-					case global::Game.GameType.BeamBalance:
+					case Game.GameType.BeamBalance:
 						scores[i] = Game.playersCurrentScoreBeamBalance[i];
 						break;
 				}
@@ -206,7 +206,7 @@ public class PodiumScript : SGFBehaviour
 					playerBestScore[i].text = topSixScore[count].ToString();
 					
 					
-					if((int)Game.gameType==0)
+					if(Game.gameType == Game.GameType.SpringBoard)
 					{
 						playerMedals[i*3].PlayAnim(Game.topSixMedalsVault[i*3]);
 						playerMedals[i*3 + 1].PlayAnim(Game.topSixMedalsVault[i*3 + 1]);
@@ -230,7 +230,7 @@ public class PodiumScript : SGFBehaviour
 					playerImages[i].PlayAnim(playersindex[count]);				
 					playerBestScore[i].text = scores[count].ToString();
 					
-					if((int)Game.gameType==0)
+					if(Game.gameType == Game.GameType.SpringBoard)
 					{
 						playerMedals[i*3].PlayAnim(Game.playersCurrentMedalsVault[playersindex[count]*3]);
 						playerMedals[i*3+1].PlayAnim(Game.playersCurrentMedalsVault[playersindex[count]*3+1]);
