@@ -129,7 +129,7 @@ public class PlayerSpeedController : MonoBehaviour {
 		if(Game.kidsMode == 1 && Game.isKidsModeOn)
 		{
 			justPressed = true;
-			targetSpeed = 7;
+			targetSpeed = Constants.kKidsModeSpeed;
 			currentSpeed = targetSpeed;
 			return;
 		}
