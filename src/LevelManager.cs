@@ -595,11 +595,6 @@ public class LevelManager : SGFBehaviour
 	/// </summary>
 	public static void ShowAdColonyVideo()
 	{
-		string key = "VideoRound1";
-		if(currentRoundIndex<totalNumberOfRounds)
-			key = "VideoRound"+currentRoundIndex;
-
-		
 		if(TTCommon.Instance!=null)
 		{
 			TTCommon.Instance.ShowInterstitial("sceneTransitions");

@@ -118,11 +118,6 @@ public class TrampolineGameController : MonoBehaviour
 		}
 		
 		
-		// Computed but not used further in this method.
-		float playerColliderHeight = playerScript.transform.position.y - 
-						floorTransform.position.y - 1;
-		playerColliderHeight = Mathf.Max(playerColliderHeight, 0);
-		
 		Invoke("EnableToptracking", 0.2f);
 		
 		if(isPlayerInJumpingRegion) {
