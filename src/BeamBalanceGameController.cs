@@ -180,7 +180,7 @@ public class BeamBalanceGameController : MonoBehaviour
 		if(BeamBalanceGUI.numberOfTriesLeft >0)
 		{
 			beamCollider.enabled = false;
-			InGameScriptRefrences.gameUIController.DisableTouchCollider();;
+			InGameScriptRefrences.gameUIController.DisableTouchCollider();
 			// The Start state makes the timer and JumpNow ignore input for the 2 s before _GetUp.
 			Game.gameState = Game.GameState.Start;
 			InGameScriptRefrences.soundFxManager.PlayLevelFailSound();
@@ -197,7 +197,7 @@ public class BeamBalanceGameController : MonoBehaviour
 	{
 		beamCollider.enabled = false;
 		playerImage.PlayAnim("Crash Landing");
-		InGameScriptRefrences.gameUIController.DisableTouchCollider();;
+		InGameScriptRefrences.gameUIController.DisableTouchCollider();
 		Game.gameState = Game.GameState.Start;
 		InGameScriptRefrences.soundFxManager.PlayLevelFailSound();
 		

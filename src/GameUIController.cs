@@ -256,11 +256,9 @@ public class GameUIController : SGFBehaviour {
 		// Hidden until PunchScaleRoundtitle grows it; in endless modes it is never shown.
 		roundPackedSprite.transform.localScale = Vector3.zero;
 
-		    {
-                Invoke("ShowGUIMedals", 0.1f);
+		Invoke("ShowGUIMedals", 0.1f);
 
-                Invoke("CheckForTutorialPopup", 0.5f);
-            }
+		Invoke("CheckForTutorialPopup", 0.5f);
 
             if (!Game.isBeamBalanceEndlessModeOn && !Game.isTrampolineEndlessModeOn)
             {
