@@ -4,7 +4,7 @@ using Prime31;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 13 to 15 on the beam, played through the host, and the balance rules.</summary>
+/// <summary>The beam round, its endless mode and tutorial, played through the host, and the balance rules.</summary>
 public class BeamTests
 {
 	/// <summary>Enough taps to fill the meter from any level it can be at.</summary>
@@ -29,7 +29,7 @@ public class BeamTests
 		for (int i = 0; i < 2000 && !done(); i++) { Engine.Step(); }
 	}
 
-	/// <summary>Job 13: the meter drains after the hop and the balance button fills it, a jump on
+	/// <summary>The meter drains after the hop and the balance button fills it, a jump on
 	/// the beam with a stunt, tilt to the end zone, the jump off, land held: score and popup.</summary>
 	[Fact]
 	public void RoundBalancesTiltsToTheEndZoneJumpsOffAndScores()
@@ -63,7 +63,7 @@ public class BeamTests
 		Assert.True(Play.Find("Game Finish Popup").GetComponent<UIPanel>().IsShown);
 	}
 
-	/// <summary>Job 13: the meter running out costs a try; the athlete gets up at -32 and plays on
+	/// <summary>The meter running out costs a try; the athlete gets up at -32 and plays on
 	/// (landings count again); the clock warns at 10 and 5 and time up is its own game over.</summary>
 	[Fact]
 	public void FallCostsATryGettingUpPlaysOnAndTimeUpEndsTheRound()
@@ -105,7 +105,7 @@ public class BeamTests
 		Assert.Equal(3, BeamBalanceGUI.numberOfTriesLeft);
 	}
 
-	/// <summary>Job 13: better balance lands every hop and jump at full balance; perfect landing
+	/// <summary>Better balance lands every hop and jump at full balance; perfect landing
 	/// lands the jump off without the land button, the height divisor at its floor of 1.</summary>
 	[Fact]
 	public void BetterBalanceKeepsTheMeterFullAndPerfectLandingLandsUnheld()
@@ -121,7 +121,7 @@ public class BeamTests
 		Assert.Equal(Mathf.RoundToInt(LevelManager.landingDistance * 1000f / 2f), LevelManager.landingScore);
 	}
 
-	/// <summary>Job 14: endless shows the tricks in a row and the best, saves a new best, gets up
+	/// <summary>Endless shows the tricks in a row and the best, saves a new best, gets up
 	/// after a fall with the streak back at 0, and the finished alert gives current and best
 	/// before the round starts again.</summary>
 	[Fact]
@@ -156,7 +156,7 @@ public class BeamTests
 		Assert.True(Play.Said("[scene] Beam Balance loaded"));
 	}
 
-	/// <summary>Job 15, from the menu: the beam tutorial's prompts and pauses in order, to the
+	/// <summary>From the menu: the beam tutorial's prompts and pauses in order, to the
 	/// finished alert, saved as played.</summary>
 	[Fact]
 	public void BeamTutorialPromptsAndPausesInOrder()

@@ -4,7 +4,7 @@ using TabTale.Plugins.PSDK;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1 to 5, 17, 18 and 19 as far as the main menu holds them, played through the host.</summary>
+/// <summary>The main menu's screens, store, settings, ads, notification and decorations, played through the host.</summary>
 public class MenuTests
 {
 	/// <summary>A fresh run on the main screen, the opening fade over.</summary>

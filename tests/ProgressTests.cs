@@ -3,7 +3,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Job 6: progress and purchases round-trip through the saved preferences.</summary>
+/// <summary>Progress and purchases round-trip through the saved preferences.</summary>
 public class ProgressTests
 {
 	public ProgressTests()

@@ -3,7 +3,7 @@ using Prime31;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 12, 14 and 15 on the trampoline, and the bounce rules, played through the host.</summary>
+/// <summary>The trampoline round, its endless mode and tutorial, and the bounce rules, played through the host.</summary>
 public class TrampolineTests
 {
 	static Transform Athlete { get { return Play.Find("Player").transform; } }
@@ -56,7 +56,7 @@ public class TrampolineTests
 		WaitFor(() => Jumps > jumps);
 	}
 
-	/// <summary>Job 12: bounces to the jump target with a stunt, the land button swapped in, a
+	/// <summary>Bounces to the jump target with a stunt, the land button swapped in, a
 	/// held landing scored and the finish popup.</summary>
 	[Fact]
 	public void BouncesToTheTargetAndAHeldLandingScores()
@@ -84,7 +84,7 @@ public class TrampolineTests
 		Assert.NotNull(Play.Find("Next Round"));
 	}
 
-	/// <summary>Job 12: landing off the bed and a stunt held at touchdown each cost a life, the
+	/// <summary>Landing off the bed and a stunt held at touchdown each cost a life, the
 	/// athlete gets up on the bed, and the third bad landing ends the round.</summary>
 	[Fact]
 	public void BadLandingsCostLivesAndTheThirdEndsTheRound()
@@ -113,7 +113,7 @@ public class TrampolineTests
 		Assert.NotNull(Play.Find("Over Restart"));
 	}
 
-	/// <summary>Job 12, the upgrades: at the jump target a landing without the land button is a
+	/// <summary>The upgrades: at the jump target a landing without the land button is a
 	/// crash, or good once perfect landing is owned.</summary>
 	[Theory]
 	[InlineData(false, Game.GameState.GameOver)]
@@ -163,7 +163,7 @@ public class TrampolineTests
 		Assert.Equal(InGameScene.FloorTop + 0.5f, Athlete.position.y, 2);
 	}
 
-	/// <summary>Job 14: the owned endless button plays with no lives or target, counts the tricks
+	/// <summary>The owned endless button plays with no lives or target, counts the tricks
 	/// in a row and saves the best; a held landing ends with the finished alert and a restart.</summary>
 	[Fact]
 	public void EndlessCountsTricksInARowSavesTheBestAndRestarts()
@@ -195,7 +195,7 @@ public class TrampolineTests
 		Assert.Equal("2", Play.Text("Trampoline Score"));
 	}
 
-	/// <summary>Job 15, from the menu: the first trampoline game is the tutorial; each jump's
+	/// <summary>From the menu: the first trampoline game is the tutorial; each jump's
 	/// prompt, the pause at each top for a stunt and at each landing for the next jump, to the
 	/// land prompt while still in the air; landing then saves the tutorial as played.</summary>
 	[Fact]

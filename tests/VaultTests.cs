@@ -4,7 +4,7 @@ using TabTale.Plugins.PSDK;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 7 to 11, 15 to 17 and 19 in the vault, played through the host.</summary>
+/// <summary>Vault rounds, faults, stunts, pause, podium, ads, tutorial, kids mode and decorations, played through the host.</summary>
 public class VaultTests
 {
 	/// <summary>Jump, two stunts once off the table, land held before the floor.</summary>
@@ -23,7 +23,7 @@ public class VaultTests
 		Play.Do("wait 0.5");
 	}
 
-	/// <summary>Jobs 7 and 19: a whole round, its points popup, score, medal and the finish
+	/// <summary>A whole round, its points popup, score, medal and the finish
 	/// popup counting up; the hall's mat and the finish backdrop on the way.</summary>
 	[Fact]
 	public void VaultRoundScoresCountsUpAndAwardsTheMedal()
@@ -61,7 +61,7 @@ public class VaultTests
 		Assert.Null(Play.Find("Podium"));
 	}
 
-	/// <summary>Job 8: a foot fault, a crash without land held, one mid-stunt, the tries and
+	/// <summary>A foot fault, a crash without land held, one mid-stunt, the tries and
 	/// the popup's cause and buttons; Restart starts the run over.</summary>
 	[Fact]
 	public void FaultsCostTriesAndRestartStartsOver()
@@ -95,7 +95,7 @@ public class VaultTests
 		Assert.Equal(0, LevelManager.currentRoundIndex);
 	}
 
-	/// <summary>Job 9: locked stunts, shown in the air, lie disabled under the lock, whose alert
+	/// <summary>Locked stunts, shown in the air, lie disabled under the lock, whose alert
 	/// leads to the store; with the moves bought the flips perform.</summary>
 	[Fact]
 	public void LockedStuntsLeadToTheStoreAndOwnedFlipsPerform()
@@ -117,7 +117,7 @@ public class VaultTests
 		Assert.Equal(2, LevelManager.tricksPerformedCount);
 	}
 
-	/// <summary>Job 10: pause holds the game; continue, restart, main menu and store.</summary>
+	/// <summary>Pause holds the game; continue, restart, main menu and store.</summary>
 	[Fact]
 	public void PauseMenuHoldsContinuesRestartsAndLeaves()
 	{
@@ -144,7 +144,7 @@ public class VaultTests
 		Assert.Equal("Store Screen", Play.Screen());
 	}
 
-	/// <summary>Jobs 11 and 17: three rounds with an interstitial between them (sound muted
+	/// <summary>Three rounds with an interstitial between them (sound muted
 	/// while it shows), the podium's standings and best, and the interstitial on leaving.</summary>
 	[Fact]
 	public void ThreeRoundsEndOnThePodiumWithAdsBetween()
@@ -185,7 +185,7 @@ public class VaultTests
 		Assert.True(Play.Said("[scene] Main Menu loaded"));
 	}
 
-	/// <summary>Job 17: after a game over the rewarded video restores the tries and replays the
+	/// <summary>After a game over the rewarded video restores the tries and replays the
 	/// same round; without the reward the run starts over.</summary>
 	[Fact]
 	public void RewardedVideoAfterGameOverRestoresTriesAndReplaysTheRound()
@@ -210,7 +210,7 @@ public class VaultTests
 		Assert.Equal(3, SpringBoardGUI.numberOfTriesLeft);
 	}
 
-	/// <summary>Job 15, from the menu: the vault tutorial's prompts and pauses, then turning it
+	/// <summary>From the menu: the vault tutorial's prompts and pauses, then turning it
 	/// off (alert, restart, saved as played) and on again.</summary>
 	[Fact]
 	public void VaultTutorialPromptsPausesAndTurnsOffAndOn()
@@ -244,7 +244,7 @@ public class VaultTests
 		Assert.StartsWith("Keep tapping the run", Play.Text("Instruction Text"));
 	}
 
-	/// <summary>Job 16: kids mode widens the jump area, fixes the speed, hides the land button,
+	/// <summary>Kids mode widens the jump area, fixes the speed, hides the land button,
 	/// launches harder and lands every time; owned but off, the land button stays.</summary>
 	[Fact]
 	public void KidsModeRunsFixedAndLandsWithoutTheLandButton()
