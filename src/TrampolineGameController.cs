@@ -40,7 +40,6 @@ public class TrampolineGameController : MonoBehaviour
 
 	private float hasBeenJumpingForce;
 	private Vector3 playerInitialPos;
-	private Transform floorTransform;
 	private Rigidbody playerRigidBody;
 	private GameObject grid;
 	private PlayerScript playerScript;
@@ -84,7 +83,6 @@ public class TrampolineGameController : MonoBehaviour
 
 		playerInitialPos = playerScript.transform.position;
 		stuntScript = playerScript.GetComponent<StuntScript>();
-		floorTransform = GameObject.Find("Floor").transform;
 		jumpTextCount.text = "Jump : " + numberOfJumpDone.ToString() +
 				"/" + targetJumpCount.ToString();
 
